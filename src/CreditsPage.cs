@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+using UnityEngine.SceneManagement;
+
+public class CreditsPage: GuiItemsManagerExtended
+{
+    // Use this for initialization
+    void Start ()
+    {
+
+		BeginEntry ( null );
+    }
+
+
+	//Back Button Plugin
+	public override void OnBackButtonPressed ()
+	{
+		if(_IsButtonInteractable)
+			OnBack ();
+	}
+
+	void OnBack ()
+	{
+		LoadTapToPlayScreen ( "CreditsPage", "MainMenu_Android", GUIHandler._sinstance._MainScreenManager );
+	}
+	//On Button Pressed
+	public override void OnSelectedEvent ( GUIItem pitemname)
+	{
+		if ( mbAnimating )
+		{
+			return;
+		}
+
+		SoundHandler.instance.PlayOneShotClip (ePlayClip.ButtonClick);
+		switch ( pitemname.name)
+		{
+			case "Back":
+				OnBack ();
+				break;
+		}
+	}
+
+	void LoadTapToPlayScreen ( string mRemovingScreen, string mLoadingScreen, ScreenManager mScreenmanager )
+	{
+		RemoveGUIItemManager ( mRemovingScreen, mLoadingScreen, mScreenmanager, _ScreenManager);
+	}
+}

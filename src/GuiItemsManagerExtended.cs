@@ -1,0 +1,157 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using TorlaDex.CAction;
+
+/// <summary>
+/// Screen manager that exits a screen, either by fading or by its own exit animation, and then
+/// loads the next one.
+/// </summary>
+public class GuiItemsManagerExtended : GUIItemsManager
+{
+	private GuiItemsManagerExtended tManager;
+	private CActionSet tset1, tset2;
+	private int AdIndexToShow;
+	private string NextScreenToDelay = string.Empty;
+	private ScreenManager curScreenManagerDelay;
+	private int indexToAdDelay = 1;
+
+	public GuiItemsManagerExtended ()
+	{
+	}
+
+	public void RemoveGUIItemManager (string CurrentScreen, string NextScreen, ScreenManager mScreenmanager, int AdIndexToShow = 0, bool mAnimationBasic = true, int IndexToAd = 0)
+	{
+  		tManager = null;
+		// If several managers share the name, the last match wins. If none matches, tManager stays
+		// null.
+		foreach (GuiItemsManagerExtended itManager in mScreenmanager.GetCurrentManagers) {
+			if (itManager.name == CurrentScreen) {
+				tManager = (GuiItemsManagerExtended)itManager;
+			}
+		}
+  		if (mAnimationBasic) {
+			CreateCustomExit (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
+		} else {
+			if (tManager != null) {
+				tManager.BeginExit (() => {
+					cOnExitCallBack (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
+				});
+			} else {
+				COnCallBack (NextScreen, mScreenmanager);
+			}
+		}
+
+	}
+
+	/// <summary>
+	/// Overload that searches mCurrentScreenManager for the screen but loads the next screen
+	/// through mScreenmanager.
+	/// </summary>
+	public void RemoveGUIItemManager (string CurrentScreen, string NextScreen, ScreenManager mScreenmanager,
+	                                  ScreenManager mCurrentScreenManager, int AdIndexToShow = 0, bool mAnimationBasic = true, int IndexToAd = 0)
+	{
+		
+		tManager = null;
+		foreach (GuiItemsManagerExtended itManager in mCurrentScreenManager.GetCurrentManagers) {
+			if (itManager.name == CurrentScreen) {
+				tManager = (GuiItemsManagerExtended)itManager;
+			}
+		}
+		if (mAnimationBasic) {
+			CreateCustomExit (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
+		} else {
+			if (tManager != null) {
+				tManager.BeginExit (() => {
+					cOnExitCallBack (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
+				});
+			} else {
+				COnCallBack (NextScreen, mScreenmanager);
+			}
+		}
+		
+	}
+
+	private void cOnExitCallBack (GUIItemsManager ptManager, string pNextScreen, ScreenManager pcurScreenManager,
+	                              int pAdIndexToShow, int pIndexToAd)
+	{
+		// Uses the tManager field rather than ptManager, so the field must still point to the
+		// exiting screen.
+		tManager._ScreenManager.RemoveGUIItemManager (tManager.name);
+		AdIndexToShow = pAdIndexToShow;
+		indexToAdDelay = pIndexToAd;
+		NextScreenToDelay = pNextScreen;
+		curScreenManagerDelay = pcurScreenManager;
+   		CDelayTime tdelaytime;
+		// Ad index 1 adds 0.1 s and then 0.03 s of delay before the next screen loads.
+		if (AdIndexToShow == 1) {
+			tdelaytime = CDelayTime.Delay (0.1f);
+		} else {
+			tdelaytime = CDelayTime.Delay (0);
+		}
+		if (pNextScreen != null) {
+			tset1 = CActionSet.CreateAndRunWithMainAction (tdelaytime, ExecuteAfterDelay, eActionUpdateMode.Update_FPSIndependant);
+		}
+	}
+
+	private void ExecuteAfterDelay ()
+	{
+		CDelayTime tdelaytime;
+		if (AdIndexToShow == 1) {
+			tdelaytime = CDelayTime.Delay (0.03f);
+		} else {
+			tdelaytime = CDelayTime.Delay (0);
+		}
+
+		tset2 = CActionSet.CreateAndRunWithMainAction (tdelaytime, ExecuteSecondDelay, eActionUpdateMode.Update_FPSIndependant);
+	}
+
+	private void ExecuteSecondDelay ()
+	{
+		if (NextScreenToDelay != null) {
+			curScreenManagerDelay.LoadGUIItemManager (NextScreenToDelay);
+		}
+	}
+
+	void COnCallBack (string NextScreen, ScreenManager curScreenManager)
+	{
+		curScreenManager.LoadGUIItemManager (NextScreen);
+	}
+
+	CanvasGroup mcg;
+	GUIItemsManager tManager1;
+	string NextScreen1;
+	ScreenManager curScreenManager1;
+	int AdIndexToShow1, IndexOfAd1;
+
+	/// <summary>
+	/// State is kept in fields for the coroutine, so a second exit started before the fade ends
+	/// overwrites the first.
+	/// </summary>
+	void CreateCustomExit (GUIItemsManager tManager, string NextScreen, ScreenManager curScreenManager, int AdIndexToShow, int IndexToAd)
+	{
+		mcg = tManager.GetComponent<CanvasGroup> ();
+		tManager1 = tManager;
+		NextScreen1 = NextScreen;
+		curScreenManager1 = curScreenManager;
+		AdIndexToShow1 = AdIndexToShow;
+		IndexOfAd1 = IndexToAd;
+		StartCoroutine ("makeTransparent");
+	}
+
+	IEnumerator makeTransparent ()
+	{
+		yield return new WaitForEndOfFrame ();
+		// Alpha drops 0.2 per frame, so a fully opaque screen takes about 5 frames before the exit
+		// callback runs.
+		mcg.alpha = mcg.alpha - 0.2f;
+		if (mcg.alpha > 0.05f) {
+			StartCoroutine ("makeTransparent");
+		} else {
+			cOnExitCallBack (tManager1,
+			                 NextScreen1,
+			                 curScreenManager1,
+			                 AdIndexToShow1, IndexOfAd1);
+		}
+	}
+}
