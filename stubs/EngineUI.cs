@@ -1,0 +1,256 @@
+// Stand-in for the engine's UI system (UnityEngine.UI, UnityEngine.EventSystems,
+// UnityEngine.Events) and the small namespaces the scripts name (UnityEngine.Rendering,
+// UnityEngine.SceneManagement). Graphics keep their state; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent
+    {
+        [NonSerialized] readonly List<UnityAction> mListeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { mListeners.Add(call); }
+        public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
+        public void RemoveAllListeners() { mListeners.Clear(); }
+        public void Invoke() { foreach (UnityAction a in mListeners.ToArray()) a(); }
+    }
+
+    public class UnityEvent<T0>
+    {
+        [NonSerialized] readonly List<UnityAction<T0>> mListeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { mListeners.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { mListeners.Remove(call); }
+        public void RemoveAllListeners() { mListeners.Clear(); }
+        public void Invoke(T0 arg) { foreach (UnityAction<T0> a in mListeners.ToArray()) a(arg); }
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+}
+
+namespace UnityEngine
+{
+    public partial class Renderer
+    {
+        public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
+        public bool receiveShadows = true, useLightProbes = true;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name;
+        public int buildIndex;
+    }
+    public static class SceneManager
+    {
+        public static void LoadScene(string name) { Application.LoadLevel(name); }
+        public static void LoadScene(int index) { Application.LoadLevel(index); }
+        public static Scene GetActiveScene() { return new Scene { name = EngineLoop.CurrentScene, buildIndex = EngineLoop.CurrentSceneIndex }; }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+        public GameObject selectedObject;
+    }
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public Vector2 position, delta;
+    }
+    public interface IEventSystemHandler { }
+    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current;
+        public GameObject firstSelectedGameObject;
+        [NonSerialized] GameObject mSelected;
+        public bool sendNavigationEvents = true;
+        public GameObject currentSelectedGameObject { get { return mSelected; } }
+        public EventSystem() { current = this; }
+        public void SetSelectedGameObject(GameObject go) { SetSelectedGameObject(go, new BaseEventData(this)); }
+        public void SetSelectedGameObject(GameObject go, BaseEventData data)
+        {
+            if (mSelected == go) return;
+            if (mSelected) foreach (IDeselectHandler h in mSelected.GetComponents<IDeselectHandler>()) h.OnDeselect(data);
+            mSelected = go;
+            if (go) foreach (ISelectHandler h in go.GetComponents<ISelectHandler>()) h.OnSelect(data);
+        }
+        public bool IsPointerOverGameObject() { return false; }
+    }
+    public class StandaloneInputModule : UIBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    public class Graphic : UIBehaviour
+    {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+        public Material material;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
+        public void CrossFadeColor(Color c, float duration, bool ignoreTimeScale, bool useAlpha) { color = c; }
+        public virtual void SetAllDirty() { }
+        public virtual void SetNativeSize() { }
+    }
+    public class MaskableGraphic : Graphic { public bool maskable = true; }
+
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public class Text : MaskableGraphic
+    {
+        [SerializeField] string m_Text = "";
+        public int fontSize = 14;
+        public Font font;
+        public TextAnchor alignment;
+        public bool resizeTextForBestFit;
+        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+    }
+
+    public class Image : MaskableGraphic
+    {
+        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum OriginHorizontal { Left, Right }
+        public Sprite sprite, overrideSprite;
+        public Type type;
+        public FillMethod fillMethod;
+        public int fillOrigin;
+        public bool fillClockwise = true, preserveAspect;
+        [SerializeField] float m_FillAmount = 1f;
+        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
+        public Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
+    }
+    public class RawImage : MaskableGraphic { public Texture texture; }
+
+    public struct SpriteState
+    {
+        public Sprite highlightedSprite, pressedSprite, disabledSprite, selectedSprite;
+    }
+    public struct ColorBlock
+    {
+        public Color normalColor, highlightedColor, pressedColor, disabledColor;
+        public float colorMultiplier, fadeDuration;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+        public bool interactable = true;
+        public Graphic targetGraphic;
+        public Transition transition = Transition.ColorTint;
+        public SpriteState spriteState;
+        public ColorBlock colors;
+        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
+        public bool IsInteractable() { return interactable; }
+        public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : Events.UnityEvent { }
+        [NonSerialized] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+    }
+
+    public class Toggle : Selectable
+    {
+        public class ToggleEvent : Events.UnityEvent<bool> { }
+        [SerializeField] bool m_IsOn;
+        [NonSerialized] ToggleEvent m_OnValueChanged = new ToggleEvent();
+        public Graphic graphic;
+        public ToggleGroup group;
+        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { if (m_IsOn == value) return; m_IsOn = value; m_OnValueChanged.Invoke(value); }
+        }
+    }
+    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : Events.UnityEvent<float> { }
+        public float minValue, maxValue = 1f;
+        public bool wholeNumbers;
+        [SerializeField] float m_Value;
+        [NonSerialized] SliderEvent m_OnValueChanged = new SliderEvent();
+        public RectTransform fillRect, handleRect;
+        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (wholeNumbers) v = Mathf.Round(v);
+                if (v == m_Value) return;
+                m_Value = v; m_OnValueChanged.Invoke(v);
+            }
+        }
+        public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, m_Value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
+    }
+
+    public class Scrollbar : Selectable
+    {
+        public class ScrollEvent : Events.UnityEvent<float> { }
+        [SerializeField] float m_Value;
+        public float size = 0.2f;
+        public int numberOfSteps;
+        [NonSerialized] ScrollEvent m_OnValueChanged = new ScrollEvent();
+        public RectTransform handleRect;
+        public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float v = Mathf.Clamp01(value);
+                if (numberOfSteps > 1) v = Mathf.Round(v * (numberOfSteps - 1)) / (numberOfSteps - 1);
+                if (v == m_Value) return;
+                m_Value = v; m_OnValueChanged.Invoke(v);
+            }
+        }
+    }
+
+    public class ScrollRect : UIBehaviour
+    {
+        public RectTransform content, viewport;
+        public Scrollbar horizontalScrollbar, verticalScrollbar;
+        public Vector2 normalizedPosition;
+        public float horizontalNormalizedPosition, verticalNormalizedPosition;
+    }
+
+    public class BaseMeshEffect : UIBehaviour { }
+    public class Shadow : BaseMeshEffect
+    {
+        public Color effectColor = new Color(0f, 0f, 0f, 0.5f);
+        public Vector2 effectDistance = new Vector2(1f, -1f);
+        public bool useGraphicAlpha = true;
+    }
+    public class Outline : Shadow { }
+    public class CanvasScaler : UIBehaviour { public Vector2 referenceResolution = new Vector2(800, 600); }
+    public class GraphicRaycaster : UIBehaviour { }
+    public class LayoutElement : UIBehaviour { }
+    public class Mask : UIBehaviour { }
+}
