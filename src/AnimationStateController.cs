@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum eAnimationState { }
+
 public static class AnimationStateController {
     public static eAnimationState _eState;
     /// <summary>

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections;
 
+public enum eProperty { Position, Rotation, Scale }
+
 /// <summary>
 /// Drives position, rotation or scale from three curves, one per axis, which are sampled at the
 /// elapsed time.

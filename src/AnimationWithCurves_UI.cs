@@ -3,6 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
+public enum eProperty_UI { Position, Rotation, Scale, color, Alpha, FillAmount }
+public enum ePlayingStates { Play }
+
 /// <summary>
 /// UI version of AnimationWithCurves, driven from Update, which can also animate Image colour,
 /// alpha and fill.

@@ -1,6 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public class BBGameMeunManager {
+	public enum GameCurrentState { GameState }
+}
+
 /// <summary>
 /// Plays the scripted shots in _CamMove one after another, wrapping to the first, while the game is
 /// in GameState. The user camera stays disabled until StopMovingCam.

@@ -3,6 +3,8 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
+public enum eScreenState { None, FromMainMenu, FromPlayerShop, FromRevive }
+
 public class GUIHandler : MonoBehaviour
 {
     public static GUIHandler _sinstance;

@@ -4,6 +4,8 @@ using TorlaDex.CAction;
 using UnityEngine.UI;
 using TorlaDex.CEvent;
 
+public enum eBallFeatures { ScoreIncrease, AddTimeAndBalls, AddQuickshotTime, ComboShot }
+
 /// <summary>
 /// Gameplay controller that runs the arcade and timed modes, scores goals and drives the score
 /// panels. A single instance is exposed through _instance.

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum _eLevelHardness { Easy, Medium, Hard }
+
 /// <summary>
 /// Loads one level prefab at a time, cycling through each difficulty list in order.
 /// </summary>

@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum geObjectType { Static, Dynamic }
+public enum geObjectMovementType { Horizontal, Vertical, Forward, LeftRotation, RightRotaiton, Firing }
+
 /// <summary>
 /// Serialized data for one level, kept in LevelEditor._Levels.
 /// </summary>
@@ -11,6 +14,13 @@ public class Level
     public BasketInfo _BasketInfo;
     public List<ObstacleInfo> _liObstacleInfo;
     public CamInfo _liCamInfo;
+}
+
+[System.Serializable]
+public class CamInfo
+{
+    public Vector3 _Postion;
+    public Quaternion _Rotation;
 }
 
 [System.Serializable]

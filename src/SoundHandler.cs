@@ -3,6 +3,34 @@ using UnityEngine;
 using GameBase;
 using GameBase.Sound;
 
+public enum ePlayClip
+{
+	PoleBoard,
+	BallTap,
+	ButtonClick,
+	Revive,
+	FireBasketNormal,
+	FireBasketPerfect,
+	BasketNormal,
+	BasketPerfect,
+	TimeOutBuzzer,
+	FireBallThrow,
+	FireLoop,
+	HandBlock,
+	HandsMove,
+	PoleMove,
+	CrowdGoalMade,
+	CrowdGoalMiss,
+	CoinsAdd,
+	BonusPopup,
+	TimeOutPopUP
+}
+public enum ePlayBackground
+{
+	MainMenu,
+	Gameplay
+}
+
 public class SoundHandler : MonoBehaviour
 {
 	public static SoundHandler instance;	
