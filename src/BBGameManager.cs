@@ -23,10 +23,26 @@ public enum eGameState
     GamePlay,
     GameOver,
     LevelComplete,
-    RevivingScreen,
+    Revive,
     Pause,
     PauseRollback,
     Respwan
+};
+public enum eGameTypes
+{
+    Arcade,
+    TimeAttack
+};
+public enum ePlayerState
+{
+    Tap,
+    TapIdleTransit,
+    Idle,
+    Throw,
+    ThrowIdle,
+    Release,
+    Happy,
+    Sad
 };
 
 /// <summary>
@@ -129,8 +145,7 @@ public class BBGameManager : MonoBehaviour
         else
         {
             PlayerHandler._sinstance.SetBallMaterial();
-            // A saved flag of 0 turns shadows off; any other value uses strength 0.5.
-            if (DataHandler._instance.SetShadow == 0)
+            if (DataHandler._instance.SetShadow != 0)
             {
                 SetShadow(0f);
             }
@@ -231,7 +246,7 @@ public class BBGameManager : MonoBehaviour
         GUIHandler._sinstance._bApplicationLoaded = true;
         Time.timeScale = 1.0f;
         Destroy(LevelHandler._instance._GoLevelLoaded);
-        if (DataHandler._instance.SetShadow == 0)
+        if (DataHandler._instance.SetShadow != 0)
         {
             SetShadow(0f);
         }

@@ -199,7 +199,7 @@ public class GameoverScript : GuiItemsManagerExtended
 
 		// Each of the ten achievement indices is checked after the score values above are set, so
 		// score-based achievements see this round's score.
-		for (int iIndex = 0; iIndex < 10; iIndex++) {
+		for (int iIndex = 1; iIndex <= 10; iIndex++) {
 			AcheivementsManager.instance.AcheivementUnlocking(iIndex);
 		}
 

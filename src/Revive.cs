@@ -89,7 +89,7 @@ private void BuiltType ()
 	
 	// Arcade hides the video text and moves the arcade coin text; other modes do the same for the
 	// time-mode texts.
-	if(BBGameManager.sInstance._eGameTypes == BBGameManager.eGameTypes.eBallBreakerGameTypes_Arcade)	{
+	if(BBGameManager.sInstance._eGameTypes == eGameTypes.Arcade)	{
 		
 		if(_GovideoText != null)
 		{
@@ -135,7 +135,7 @@ private void Start ()
 	BeginEntry(null);
 	PlayerHandler._sinstance.StartSuccessSadAnimation(false,ePlayerState.Idle,eGameState.None);	
 	BuiltType();
-	if(BBGameManager.sInstance._eGameTypes == BBGameManager.eGameTypes.eBallBreakerGameTypes_Arcade)
+	if(BBGameManager.sInstance._eGameTypes == eGameTypes.Arcade)
 	{
 		_TeTimeLeftText.enabled = false;
 		_TeTimeRightText.enabled = false;
@@ -228,7 +228,7 @@ public void OnBuyClicked()
 	BBGameManager.sInstance.OnStartGame();
 	BBSideControlHandler.sinstance.ResetVelocity();
 	BBGameManager.sInstance._eGameState = eGameState.Revive;
-	if(BBGameManager.sInstance._eGameTypes == BBGameManager.eGameTypes.eBallBreakerGameTypes_Arcade)
+	if(BBGameManager.sInstance._eGameTypes == eGameTypes.Arcade)
 	{
 		GameModeHandler._instance.AddBalls(2);
 	}
