@@ -14,18 +14,20 @@ public class GUIItemsManager : MonoBehaviour {
     public ScreenManager        _ScreenManager;
     public bool                 _IsButtonInteractable;
     protected bool              mbAnimating;
+    GUIItem[]                   mItems = new GUIItem[0];
 
     public void Init( EventSystem pEventSystem, Camera pCamera ) {
         foreach( GUIItem tItem in GetComponentsInChildren< GUIItem >( true ) ) {
             tItem._GuiItemsManager = this;
         }
+        // The items awake now are the ones SetEnable reaches, also after they are hidden.
+        mItems = GetComponentsInChildren< GUIItem >();
         _IsButtonInteractable = true;
     }
 
     public void SetEnable( bool pEnable ) {
         _IsButtonInteractable = pEnable;
-        // Only awake (active) items have their Button yet.
-        foreach( GUIItem tItem in GetComponentsInChildren< GUIItem >() ) {
+        foreach( GUIItem tItem in mItems ) {
             tItem.SetEnable( pEnable );
         }
     }

@@ -130,7 +130,7 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            Component c = (Component)Activator.CreateInstance(type);
+            Component c = (Component)Activator.CreateInstance(type, true);
             if (c is RectTransform && !(transform is RectTransform)) return SwapToRect((RectTransform)c);
             if (c is Transform) return transform;
             AttachComponent(c);

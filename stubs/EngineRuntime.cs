@@ -34,6 +34,7 @@ namespace UnityEngine
             if (!sBuilders.TryGetValue(name, out build)) { Debug.LogError("Scene '" + name + "' is not registered"); return; }
             foreach (GameObject go in World.Objects.ToArray())
                 if (!go.mDestroyed && go.transform.parent == null && !go.mKeep) World.DestroyNow(go);
+            sPendingLoad = null;
             CurrentScene = name;
             CurrentSceneIndex = -1;
             foreach (KeyValuePair<int, string> kv in sNames) if (kv.Value == name) CurrentSceneIndex = kv.Key;
@@ -411,7 +412,7 @@ namespace UnityEngine
             foreach (Component c in source.mComponents)
             {
                 if (c is Transform || c.mDestroyed) continue;
-                Component copy = (Component)Activator.CreateInstance(c.GetType());
+                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 go.AttachComponent(copy);
                 map[c] = copy;
             }

@@ -10,13 +10,32 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public class UnityEvent
+    // A call saved with the scene (target object and method name): Instantiate copies it and
+    // points it at the clone, unlike listeners added at run time.
+    [Serializable]
+    public class PersistentCall
+    {
+        public Object target;
+        public string methodName;
+    }
+
+    public class UnityEventBase
+    {
+        public List<PersistentCall> mPersistentCalls = new List<PersistentCall>();
+        protected void InvokePersistent()
+        {
+            foreach (PersistentCall c in mPersistentCalls.ToArray())
+                if (c.target) c.target.GetType().GetMethod(c.methodName, Type.EmptyTypes).Invoke(c.target, null);
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
     {
         [NonSerialized] readonly List<UnityAction> mListeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { mListeners.Add(call); }
         public void RemoveListener(UnityAction call) { mListeners.Remove(call); }
         public void RemoveAllListeners() { mListeners.Clear(); }
-        public void Invoke() { foreach (UnityAction a in mListeners.ToArray()) a(); }
+        public void Invoke() { InvokePersistent(); foreach (UnityAction a in mListeners.ToArray()) a(); }
     }
 
     public class UnityEvent<T0>
@@ -26,6 +45,18 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction<T0> call) { mListeners.Remove(call); }
         public void RemoveAllListeners() { mListeners.Clear(); }
         public void Invoke(T0 arg) { foreach (UnityAction<T0> a in mListeners.ToArray()) a(arg); }
+    }
+}
+
+namespace UnityEditor.Events
+{
+    // The editor's way of saving a listener with the scene.
+    public static class UnityEventTools
+    {
+        public static void AddPersistentListener(UnityEngine.Events.UnityEventBase ev, UnityEngine.Events.UnityAction call)
+        {
+            ev.mPersistentCalls.Add(new UnityEngine.Events.PersistentCall { target = (UnityEngine.Object)call.Target, methodName = call.Method.Name });
+        }
     }
 }
 
@@ -168,7 +199,7 @@ namespace UnityEngine.UI
     public class Button : Selectable
     {
         public class ButtonClickedEvent : Events.UnityEvent { }
-        [NonSerialized] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
     }
 
