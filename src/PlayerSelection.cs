@@ -166,7 +166,7 @@ public override void OnSelectedEvent(GUIItem pitemname)
 			{//If not Open Coin
 				if(ExternalInterfaceHandler.Instance.BuildType == eEXTERNAL_Build_Type.Custom || ExternalInterfaceHandler.Instance.BuildType == eEXTERNAL_Build_Type.CustomWithQuit)
 				{//Open No Coin Popup In retail/ Custom
-					LoadScreen("null", "NoCoinPopup", GUIHandler._sinstance._PopupScreenManager);
+					RemoveGUIItemManager("null", "NoCoinPopup", GUIHandler._sinstance._PopupScreenManager, _ScreenManager, 0, false);
 				}//Else Redirect to Store
 				else
 				{

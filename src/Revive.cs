@@ -181,7 +181,7 @@ public override void OnSelectedEvent(GUIItem pitemname)
 			{//If not Open Coin
 				if(ExternalInterfaceHandler.Instance.BuildType == eEXTERNAL_Build_Type.Custom || ExternalInterfaceHandler.Instance.BuildType == eEXTERNAL_Build_Type.CustomWithQuit)
 				{//Open No Coin Popup In retail/ Custom
-					RemoveGUIItemManager("null","NoCoinPopup",GUIHandler._sinstance._PopupScreenManager,0);
+					RemoveGUIItemManager("null","NoCoinPopup",GUIHandler._sinstance._PopupScreenManager,0,false);
 				}//Else Redirect to Store
 				else
 				{
