@@ -65,7 +65,14 @@ public static class Program
                         Console.WriteLine(w[1] + "." + w[2] + " = " + Loader.Json(Loader.Get(c, w[2])));
                         break;
                     }
-                case "get": Console.WriteLine(w[1] + "." + w[2] + " = " + Loader.Json(Loader.Get(Find(w[1]), w[2]))); break;
+                case "get":
+                    {
+                        // A dotted path opens a referenced object, as the inspector does (e.g. _MaBasketBall.mainTexture).
+                        object value = Find(w[1]);
+                        foreach (string field in w[2].Split('.')) value = Loader.Get(value, field);
+                        Console.WriteLine(w[1] + "." + w[2] + " = " + Loader.Json(value));
+                        break;
+                    }
                 case "show": Console.Write(Show()); break;
                 case "quit": Application.Quit(); break;
                 default: Console.WriteLine("commands: wait S | tap NAME | drag X1 Y1 X2 Y2 | key NAME | slide NAME V | set C F V | get C F | show | quit"); break;

@@ -457,8 +457,8 @@ public static class Screens
         T(B(s, "Watch"), "WatchLabel", "Watch");
         T(B(s, "UnlockAll"), "UnlockLabel", "Unlock All");
         T(B(s, "UnlockAll"), "UnlockCost");
-        // The place of the shop's scroll bar: one slot per item.
-        Transform bar = Ui(s.transform, "Scrollbar").AddComponent<Scrollbar>().transform;
+        // The shop's scroll bar: one slot per item; CustomScroll selects the item at the nearest slot.
+        Transform bar = Ui(s.transform, "Scrollbar").AddComponent<CustomScroll>().transform;
         for (int i = 0; i < 5; i++)
         {
             CustomScrollItem item = Ui(bar, "Item" + i).AddComponent<CustomScrollItem>();
