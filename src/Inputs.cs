@@ -124,8 +124,7 @@ public class Inputs : MonoBehaviour
 		Vector2 deltaPos;
 		
 		//this only applies to the first finger touch so ignoring mytouchCount or the number of touches to look for
-		if( isMobile ) {
-			// Needs at least one active touch; GetTouch(0) has no touch to return otherwise.
+		if( isMobile && Input.touchCount > 0 ) {
 			deltaPos = new Vector2( Input.GetTouch(0).deltaPosition.x, Input.GetTouch(0).deltaPosition.y);
 		} else {
 			deltaPos = new Vector2( Input.GetAxis("Mouse X"), Input.GetAxis("Mouse Y") );
@@ -156,7 +155,7 @@ public class Inputs : MonoBehaviour
 	public Vector3 touchPositions () {
 		Vector3 touchPos;
 		
-		if( isMobile ) {
+		if( isMobile && Input.touchCount > 0 ) {
 			touchPos = Input.GetTouch(0).position;
 		} else {
 			touchPos =  Input.mousePosition ;

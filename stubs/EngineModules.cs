@@ -132,7 +132,11 @@ namespace UnityEngine
         public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("error: " + message); }
-        public static void LogException(Exception e) { Console.WriteLine("exception: " + e); }
+        public static void LogException(Exception e)
+        {
+            string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
+            Console.WriteLine("exception: " + e.GetType().Name + ": " + e.Message + " " + at);
+        }
         public static void DrawLine(Vector3 a, Vector3 b) { }
         public static void DrawRay(Vector3 a, Vector3 b) { }
     }
