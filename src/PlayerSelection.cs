@@ -241,6 +241,8 @@ private void WatchVideo()
 
 private void InAppPurchase(eEXTERNAL_REQ_TYPE reqType,string requestedId ,string receivedStatus)
 {
+	EnableButtons();
+	ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.StopLoadingScreen,string.Empty, null);
 	switch(reqType)
 	{
 	case eEXTERNAL_REQ_TYPE.Show_Video_Ads:
