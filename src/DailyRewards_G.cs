@@ -114,8 +114,8 @@ public class DailyRewards_G : MonoBehaviour
 	{
 		TimeCalculation();
 		// Advances only when a boundary has passed and the collected count equals mDays, meaning
-		// no day was skipped.
-		if(mTimeSpan.TotalSeconds>_LoPrevious && (mDays-PlayerPrefs.GetInt("Dayscompleted"))<1 && (mDays - PlayerPrefs.GetInt("Dayscompleted"))>= 0)
+		// no day was skipped, and gifts of the cycle are left (after the last one the cycle resets).
+		if(mTimeSpan.TotalSeconds>_LoPrevious && (mDays-PlayerPrefs.GetInt("Dayscompleted"))<1 && (mDays - PlayerPrefs.GetInt("Dayscompleted"))>= 0 && PlayerPrefs.GetInt("Dayscompleted") < _iNumberOfDays)
 		{
 			mLSeconds += mISecValue; 
 			_LoPrevious = mLSeconds;
