@@ -14,6 +14,9 @@ public static class Game
     public static void Start(string scene = "SideControl", eEXTERNAL_Build_Type build = eEXTERNAL_Build_Type.Free, int coins = 0)
     {
         BBGameManager._siGameState = 0;
+        // The last test's scene goes first: its OnDestroy saves (WaitForBonus) must not outlive DeleteAll.
+        EngineLoop.RegisterScene("Empty", -1, () => { });
+        EngineLoop.LoadScene("Empty");
         PlayerPrefs.DeleteAll();
         if (coins > 0) PlayerPrefs.SetInt("Coins", coins);
         UnityEngine.Random.InitState(1);
@@ -42,4 +45,22 @@ public static class Game
 
     public const string Score = "drag 500 300 616 416";
     public const string Miss = "drag 500 300 540 340";
+
+    /// <summary>n missed throws, each given the time for its GoalMiss popup and the next ball; then show.</summary>
+    public static string Misses(int n)
+    {
+        for (int i = 0; i < n; i++) Run(Miss, "wait 4");
+        return Run("show");
+    }
+
+    /// <summary>A public call that no script of the game makes, then commands; what the console showed.</summary>
+    public static string Call(Action call, params string[] lines)
+    {
+        TextWriter before = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try { call(); }
+        finally { Console.SetOut(before); }
+        return output.ToString() + Run(lines);
+    }
 }

@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The rules the jobs rest on, driven through the game's components in the SideControl scene.</summary>
+public class RuleTests
+{
+    static DataHandler Data { get { return DataHandler._instance; } }
+    static GameModeHandler Mode { get { return GameModeHandler._instance; } }
+    static GUIHandler Gui { get { return GUIHandler._sinstance; } }
+    static Vector3 GoalSpot { get { return ObjectCollection.instance._GoGoalObject.transform.position; } }
+
+    static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 2000 && !done(); i++) EngineLoop.Step();
+        Assert.True(done());
+    }
+
+    // Releases the waiting ball as BBSideControlHandler's throw does (perfect until it touches the rim or board).
+    static BBFlickItemHandler Throw(Vector3 from, Vector3 velocity)
+    {
+        BBFlickItemHandler ball = BBFlickItemHandler._sinstance;
+        Mode._bIsPerfectGoal = true;
+        ball.transform.position = from;
+        ball._BallCollider.enabled = true;
+        ball._RbBasketBall.isKinematic = false;
+        ball._RbBasketBall.useGravity = true;
+        ball._RbBasketBall.velocity = velocity;
+        return ball;
+    }
+
+    // A shot dropped into the basket from above after `aim` seconds in play (0: while the quick-shot bar
+    // is still full); dx = -0.22 grazes the rim. Returns once the next ball is handed over.
+    static BBFlickItemHandler Goal(float aim = 1f, float dx = 0f)
+    {
+        Until(() => BBGameManager.sInstance._eGameState == eGameState.GamePlay);
+        if (aim > 0) EngineLoop.Run(aim);
+        BBFlickItemHandler ball = Throw(GoalSpot + new Vector3(dx, 0.6f, 0f), Vector3.down * 2f);
+        Until(() => BBFlickItemHandler._sinstance != ball);
+        return ball;
+    }
+
+    // A weak throw that lands short, by the game's own input.
+    static void Miss()
+    {
+        Until(() => BBGameManager.sInstance._eGameState == eGameState.GamePlay);
+        Game.Run(Game.Miss, "wait 2.5");
+    }
+
+    static string[] Lines(string output) { return output.Replace("\r", "").Split('\n'); }
+
+    static bool Open(ScreenManager m, string screen) { return m.GetGUIItemManagerWithName(screen) != null; }
+
+    // ---- engine behaviours the game depends on ----
+
+    [Fact]
+    public void CoinsArePaidInStepsTheLastMakingUpTheRemainder()
+    {
+        Game.Start(coins: 975);
+        Game.Run("wait 1", "tap Claim", "wait 1");
+        FreeCoinsScript free = FreeCoinsScript.instance;
+        Gui.TextMoveing(free._TextBuy.rectTransform, free._TeTotalCoins.rectTransform, 12, 1000, 975, free._CoinsText, 4);
+        List<int> steps = new List<int>();
+        for (int i = 0, last = 975; i < 100; i++, last = Data._TotalCoins)
+        {
+            EngineLoop.Step();
+            if (Data._TotalCoins != last) steps.Add(Data._TotalCoins - last);
+        }
+        Assert.Equal(new[] { 6, 6, 6, 7 }, steps);
+    }
+
+    [Fact]
+    public void BonusWaitCountsDownSavesWhatIsLeftAndCompletesOnce()
+    {
+        Game.Start();
+        Game.Run("wait 1", "tap Claim", "wait 1", "tap CollectCoins");
+        WaitForBonus wait = BonusTimer._instance.mWaitForBonus;
+        int completed = 0;
+        wait._WaitCompleteCallBack += () => completed++;
+        Time.timeScale = 60f;   // a minute of the hour a second
+        EngineLoop.Run(30f);
+        Assert.InRange(PlayerPrefs.GetInt("TimeRemaining"), 1790, 1800);
+        Assert.Equal(0, completed);
+        EngineLoop.Run(40f);
+        Time.timeScale = 1f;
+        Assert.Equal(1, completed);
+        Assert.Equal(0, PlayerPrefs.GetInt("TimeRemaining"));
+        Assert.Contains("Claim Coins", Game.Run("show"));
+    }
+
+    [Fact]
+    public void ScreenLoadsByNameStartsNextFrameAndIsDestroyedAtFrameEnd()
+    {
+        Game.Start();
+        Game.Run("wait 1");
+        ScreenManager popup = Gui._PopupScreenManager;
+        popup.LoadGUIItemManager("DailyRewards");
+        GUIItemsManager screen = popup.GetGUIItemManagerWithName("DailyRewards");
+        Assert.Equal("DailyRewards", screen.name);
+        Assert.Same(popup.transform, screen.transform.parent);
+        Assert.Same(popup, screen._ScreenManager);
+        Text title = DailyRewardsScript._instance._TeTitle;
+        Assert.Equal("", title.text);
+        EngineLoop.Step();
+        Assert.Equal("Daily Rewards - Day 1", title.text);
+        popup.RemoveGUIItemManager("DailyRewards");
+        Assert.False(Open(popup, "DailyRewards"));
+        Assert.True(screen);
+        EngineLoop.Step();
+        Assert.False(screen);
+    }
+
+    [Fact]
+    public void OnlyABallThatCameDownThroughTheRingScores()
+    {
+        Game.Start();
+        Game.StartRound();
+        BBFlickItemHandler rising = Throw(GoalSpot + Vector3.down * 0.6f, new Vector3(0f, 5f, 1.5f));
+        Until(() => BBFlickItemHandler._sinstance != rising);
+        Assert.False(rising._bisGoalHappened);
+        Assert.Equal(4, Data._BallsRemaining);
+        BBFlickItemHandler falling = Throw(GoalSpot + Vector3.up, Vector3.zero);
+        Until(() => falling._bisGoalHappened);
+        Assert.Equal(1, Data._iComboRef);   // GoalMade saw _bIsGoalDone set
+    }
+
+    // ---- achievements ----
+
+    [Fact]
+    public void AchievementsUnlockPastTheirThresholdsAndAreSentOnceUnlocked()
+    {
+        Game.Start();
+        PlayerPrefs.SetInt("25GoalsTask", 24);
+        PlayerPrefs.SetInt("Contineous15QuickShot", 15);
+        Game.StartRound();
+        string[] first = Lines(RoundToGameover());
+        Assert.Equal(25, PlayerPrefs.GetInt("25GoalsTask"));
+        Assert.DoesNotContain("external: Send_Achievement 1", first);
+        Assert.Contains("external: Send_Achievement 10", first);
+        Game.Run("tap Retry", "wait 3", "drag 400 300 505 405", "wait 1");   // a new round; its tutorial dismissed
+        string[] second = Lines(RoundToGameover());
+        Assert.Contains("external: Send_Achievement 1", second);
+        Assert.Contains("external: Send_Achievement 10", second);
+        Assert.Equal(1, PlayerPrefs.GetInt("Acheivement1"));
+    }
+
+    // One goal, then the last ball missed and the revive declined; returns what the Gameover screen sent.
+    static string RoundToGameover()
+    {
+        Goal();
+        Data._BallsRemaining = 1;
+        Miss();
+        Assert.True(Open(Gui._PopupScreenManager, "Revive"));
+        return Game.Run("wait 1", "tap Close", "wait 2");
+    }
+
+    // ---- scoring ----
+
+    [Fact]
+    public void GoalPointsArePerfectOrNormalTimesTheComboPlusTheQuickShotBonus()
+    {
+        Game.Start();
+        PlayerPrefs.SetInt("BallNumb", 3);       // ball 3: after a goal the quick-shot bar lasts 3.6 s, not 0.6
+        PlayerPrefs.SetInt("Ball3", 1);
+        PlayerPrefs.SetInt("BallUse3", 10);
+        Game.StartRound();
+        Goal();                                  // perfect, combo 1: 100
+        Until(() => Data._CurrentScore == 100);
+        Assert.Equal(5, Data._iAwardedCoins);
+        Goal(aim: 0f);                           // perfect, combo 2, quick: 200 + 200
+        Until(() => Data._CurrentScore == 500);
+        Goal(aim: 4f, dx: -0.22f);               // off the rim, combo 3: 3 x 50
+        Assert.False(Mode._bIsPerfectGoal);
+        Until(() => Data._CurrentScore == 650);
+        Assert.Equal(13, Data._iAwardedCoins);
+    }
+
+    [Fact]
+    public void EveryThirdComboGivesABonusAndAFreeShotEveryFifthABallAndAMissEndsTheCombo()
+    {
+        Game.Start();
+        Game.StartRound();
+        for (int i = 0; i < 3; i++) Goal();
+        Until(() => Open(Gui._PopupScreenManager, "Bonus_Popup"));
+        Assert.Equal(1, Data._BonusText);
+        Goal();                                  // the free shot after a bonus is no fired ball
+        Assert.Equal(3, Data._BallsFiredText);
+        Assert.Equal(3, Data._GoalsMadeText);
+        Goal();
+        EngineLoop.Run(2f);
+        Assert.Equal(6, Data._BallsRemaining);
+        Goal();
+        Assert.Equal(2, Data._BonusText);
+        Miss();                                  // missing the free shot ends the combo but costs no ball
+        Assert.Equal(0, Data._iComboRef);
+        Assert.Equal(6, Data._BallsRemaining);
+        Miss();
+        Assert.Equal(5, Data._BallsRemaining);
+    }
+
+    [Fact]
+    public void ATimeAttackGoalAddsFiveSecondsOrThreeOffTheRim()
+    {
+        Game.Start();
+        Game.StartRound("TimeAttack");
+        foreach (float dx in new[] { 0f, -0.22f })
+        {
+            Until(() => BBGameManager.sInstance._eGameState == eGameState.GamePlay);
+            float left = Mode._fRefTime, at = Time.time;
+            Goal(aim: 0f, dx: dx);
+            EngineLoop.Run(2f);
+            // The clock runs on but for the frame the goal landed in.
+            float added = Mode._fRefTime - left + (Time.time - at - EngineLoop.FrameTime);
+            Assert.InRange(added, dx == 0 ? 4.95f : 2.95f, dx == 0 ? 5.05f : 3.05f);
+        }
+    }
+
+    [Fact]
+    public void BallFourKeepsTheComboThroughOneMiss()
+    {
+        Game.Start();
+        PlayerPrefs.SetInt("BallNumb", 4);
+        PlayerPrefs.SetInt("Ball4", 1);
+        PlayerPrefs.SetInt("BallUse4", 10);
+        Game.StartRound();
+        Goal();
+        Goal();
+        Miss();
+        Assert.Equal(2, Data._iComboRef);
+        Assert.Equal(4, Data._BallsRemaining);
+        Miss();
+        Assert.Equal(0, Data._iComboRef);
+    }
+
+    // ---- coins ----
+
+    [Theory]
+    [InlineData(eEXTERNAL_Build_Type.Free, "Coins")]
+    [InlineData(eEXTERNAL_Build_Type.Custom, "NoCoinPopup")]
+    public void ReviveDoublesItsPriceAndWithTooFewCoinsSendsToTheStore(eEXTERNAL_Build_Type build, string screen)
+    {
+        Game.Start(build: build, coins: 250);
+        Game.StartRound();
+        Data._BallsRemaining = 2;
+        Miss();
+        Miss();
+        Assert.Contains("100 Coins", Game.Run("wait 1", "show"));
+        Game.Run("tap Buy", "wait 2");
+        Assert.Equal(150, Data._TotalCoins);
+        Assert.Equal(2, Data._BallsRemaining);
+        Miss();
+        Miss();
+        Assert.Contains("200 Coins", Game.Run("wait 1", "show"));
+        Game.Run("tap Buy", "wait 0.5");
+        Assert.Equal(150, Data._TotalCoins);
+        Assert.True(Open(screen == "Coins" ? Gui._SubScreenManager : Gui._PopupScreenManager, screen));
+    }
+
+    [Theory]
+    [InlineData(eEXTERNAL_Build_Type.Free, "Balls", "Coins")]
+    [InlineData(eEXTERNAL_Build_Type.Custom, "Player", "NoCoinPopup")]
+    public void BuyingWithTooFewCoinsSendsToTheStoreAndBuysNothing(eEXTERNAL_Build_Type build, string shop, string screen)
+    {
+        Game.Start(build: build, coins: 99);
+        Game.Run("wait 1", "tap Store", "wait 1", "tap " + shop, "wait 1", "slide Scrollbar 0.25");
+        Assert.Contains("100 Coins", Game.Run("show"));
+        Game.Run("tap Buy", "wait 0.5");
+        Assert.Equal(99, Data._TotalCoins);
+        Assert.Equal(0, PlayerPrefs.GetInt(shop == "Balls" ? "Ball1" : "Player1"));
+        Assert.True(Open(screen == "Coins" ? Gui._SubScreenManager : Gui._PopupScreenManager, screen));
+    }
+
+    // ---- timers ----
+
+    [Theory]
+    [InlineData(3600, true)]
+    [InlineData(259200, false)]   // three days away or more: the full hour again
+    public void HourlyCoinsAreCollectedOnceAndComeBackAfterAnHourAway(int secondsAway, bool claimable)
+    {
+        Game.Start();
+        Game.Run("wait 1");
+        Assert.Equal(" Claim ", MainMenuScript.instance._TeClaimText.text);
+        Game.Run("tap Claim", "wait 1", "tap CollectCoins", "wait 1");
+        Assert.Equal(20, Data._TotalCoins);
+        Assert.Contains("'CollectCoins' is disabled", Game.Run("tap CollectCoins"));
+        EngineLoop.LoadScene("SideControl");    // the game closed, then opened again
+        Back("TimeBefore", secondsAway);
+        Game.Run("wait 1");
+        Assert.Equal(claimable ? " Claim " : " Free Coins ", MainMenuScript.instance._TeClaimText.text);
+    }
+
+    static void Back(string key, double seconds)
+    {
+        PlayerPrefs.SetString(key, "" + (long.Parse(PlayerPrefs.GetString(key)) - (long)(seconds * TimeSpan.TicksPerSecond)));
+    }
+
+    [Fact]
+    public void DailyRewardsPayOnceADayRisingDayByDayAndStartOverAfterTheCycle()
+    {
+        Game.Start();
+        Game.Run("wait 1", "tap DailyRewards", "wait 1");
+        int coins = 0;
+        for (int day = 1; day <= 5; day++)
+        {
+            Assert.Contains("Daily Rewards - Day " + day, Game.Run("show"));
+            Game.Run("tap CollectCoins", "wait 1");
+            Assert.Equal(coins += 50 * day, Data._TotalCoins);
+            Assert.Contains("'CollectCoins' is not interactable", Game.Run("tap CollectCoins"));
+            Back("TimeStored", 86400);
+            Game.Run("wait 0.1");
+        }
+        Assert.Contains("Daily Rewards - Day 1", Game.Run("show"));     // the cycle starts over
+        Assert.Equal(0, PlayerPrefs.GetInt("Dayscompleted"));
+    }
+
+    // ---- levels ----
+
+    [Fact]
+    public void LevelSetsPlayAllButOneLevelThenHandOverFirstEasyMediumHardThenMediumAndHard()
+    {
+        Game.Start();
+        Game.StartRound();
+        List<string> trace = new List<string>();   // the set loaded and its levels left before each goal
+        for (int i = 0; i < 13; i++)
+        {
+            trace.Add(LevelHandler._instance._GoLevelLoaded.name.Replace("Levels(Clone)", "") + LevelEditor.sinstance._Levels.Count);
+            Goal(aim: 0f);
+        }
+        Assert.Equal("First2 Easy4 Easy3 Easy2 Medium5 Medium4 Medium3 Medium2 Hard5 Hard4 Hard3 Hard2 Medium5", string.Join(" ", trace));
+    }
+
+    [Fact]
+    public void ANewShootingSpotIsNeverTheCurrentOneUntilOneIsLeft()
+    {
+        Game.Start();
+        BBLevelManager spots = LevelHandler._instance.GetComponent<BBLevelManager>();
+        List<Vector3> all = new List<Vector3>(spots.mListV3ControllerPos);
+        Vector3 current = spots.GetPlayerNewPos;
+        HashSet<Vector3> seen = new HashSet<Vector3>();
+        for (int i = 0; i < 30; i++)
+        {
+            Vector3 next = spots.GetPlayerNewPos;
+            Assert.NotEqual(current, next);
+            seen.Add(current = next);
+        }
+        Assert.Equal(all.Count, seen.Count);
+        while (spots.mListV3ControllerPos.Count > 1) { spots.RemoveCurrentPosAfterLevel(); Assert.DoesNotContain(current, spots.mListV3ControllerPos); current = spots.GetPlayerNewPos; }
+        Assert.Equal(current, spots.GetPlayerNewPos);
+    }
+
+    // ---- screen manager ----
+
+    [Fact]
+    public void AScreenIsOpenOnceAndAFadingExitLoadsTheNextOnlyOnceGone()
+    {
+        Game.Start();
+        Game.Run("wait 1");
+        ScreenManager main = Gui._MainScreenManager, sub = Gui._SubScreenManager;
+        main.LoadGUIItemManager("MainMenu_Android");
+        Assert.Single(main.GetCurrentManagers, s => s.name == "MainMenu_Android");
+        CanvasGroup fade = main.GetGUIItemManagerWithName("MainMenu_Android").GetComponent<CanvasGroup>();
+        Game.Run("tap Store");
+        List<float> alphas = new List<float>();
+        while (Open(main, "MainMenu_Android"))
+        {
+            Assert.False(Open(sub, "ShopPage"));
+            alphas.Add((float)Math.Round(fade.alpha, 2));
+            EngineLoop.Step();
+        }
+        Assert.Equal(new[] { 0.8f, 0.6f, 0.4f, 0.2f }, alphas);
+        Until(() => Open(sub, "ShopPage"));
+    }
+}
