@@ -82,6 +82,8 @@ public static class Program
         {
             Console.WriteLine("cannot run '" + line.Trim() + "': " + e.Message);
         }
+        // As the engine does, an exception in a handler a command set off (a click, a slider, a setter) is printed and play goes on.
+        catch (Exception e) { Debug.LogException(e is System.Reflection.TargetInvocationException ? e.InnerException : e); }
     }
 
     static List<T> Active<T>() where T : Component
@@ -110,10 +112,8 @@ public static class Program
             else target = b;
         }
         if (target == null) { Console.WriteLine(why); return; }
-        // As the engine's event system does, an exception in a click handler is printed and play goes on.
         try { target.onClick.Invoke(); }
-        catch (Exception e) { Debug.LogException(e); }
-        EngineLoop.Step();
+        finally { EngineLoop.Step(); }
     }
 
     static void Drag(Vector3 from, Vector3 to)
