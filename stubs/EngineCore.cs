@@ -75,7 +75,6 @@ namespace UnityEngine
 
     public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52 }
     public enum Space { World = 0, Self = 1 }
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
     public sealed class GameObject : Object
     {
@@ -86,7 +85,6 @@ namespace UnityEngine
         [NonSerialized] internal int mOrder;
         public int layer;
         public string tag = "Untagged";
-        public bool isStatic;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
@@ -111,7 +109,6 @@ namespace UnityEngine
                 return p == null || p.gameObject.activeInHierarchy;
             }
         }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public void SetActive(bool value)
         {
@@ -165,11 +162,6 @@ namespace UnityEngine
             return null;
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in mComponents) if (c.GetType().Name == type && !c.mDestroyed) return c;
-            return null;
-        }
         public Component[] GetComponents(Type type)
         {
             List<Component> l = new List<Component>();
@@ -211,12 +203,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-        public T[] GetComponentsInParent<T>()
-        {
-            List<Component> l = new List<Component>();
-            for (Transform t = transform; t != null; t = t.parent) l.AddRange(t.gameObject.GetComponents(typeof(T)));
-            return ToArray<T>(l.ToArray());
-        }
         internal static T[] ToArray<T>(Component[] cs)
         {
             T[] r = new T[cs.Length];
@@ -224,19 +210,6 @@ namespace UnityEngine
             return r;
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string method, object value, SendMessageOptions options)
-        {
-            foreach (Component c in mComponents.ToArray())
-                if (c is MonoBehaviour) Messages.Call((MonoBehaviour)c, method, value);
-        }
-        public void BroadcastMessage(string method, object value = null)
-        {
-            foreach (Transform t in transform.mChildren.ToArray()) t.gameObject.BroadcastMessage(method, value);
-            SendMessage(method, value);
-        }
 
         public static GameObject Find(string name)
         {
@@ -254,18 +227,6 @@ namespace UnityEngine
             foreach (GameObject go in World.Objects) if (go.activeInHierarchy && go.name == name) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> l = new List<GameObject>();
-            foreach (GameObject go in World.Objects) if (go.activeInHierarchy && go.tag == tag) l.Add(go);
-            return l.ToArray();
-        }
     }
 
     public class Component : Object
@@ -278,17 +239,12 @@ namespace UnityEngine
         public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
         public Component GetComponent(Type t) { return mGameObject.GetComponent(t); }
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-        public Component GetComponent(string t) { return mGameObject.GetComponent(t); }
         public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return mGameObject.GetComponentsInParent<T>(); }
-        public bool CompareTag(string t) { return mGameObject.tag == t; }
-        public void SendMessage(string method, object value = null) { mGameObject.SendMessage(method, value); }
-        public void BroadcastMessage(string method, object value = null) { mGameObject.BroadcastMessage(method, value); }
         // Engine components with per-frame work (animation, particles) override this.
         internal virtual void EngineUpdate() { }
     }
@@ -332,14 +288,9 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
         public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.mStopped = true; }
-        public void StopAllCoroutines() { Coroutines.StopAll(this); }
 
         public void Invoke(string methodName, float time) { Invokes.Add(this, methodName, time, -1); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Invokes.Add(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Invokes.Cancel(this, null); }
-        public void CancelInvoke(string methodName) { Invokes.Cancel(this, methodName); }
-        public bool IsInvoking(string methodName) { return Invokes.IsInvoking(this, methodName); }
-        public bool IsInvoking() { return Invokes.IsInvoking(this, null); }
     }
 
     public class Transform : Component, IEnumerable
@@ -355,12 +306,6 @@ namespace UnityEngine
         public int childCount { get { return mChildren.Count; } }
         public Transform GetChild(int i) { return mChildren[i]; }
         public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
-        public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
-        public void SetAsLastSibling() { if (mParent != null) { mParent.mChildren.Remove(this); mParent.mChildren.Add(this); } }
-        public void SetAsFirstSibling() { if (mParent != null) { mParent.mChildren.Remove(this); mParent.mChildren.Insert(0, this); } }
-        public void SetSiblingIndex(int i) { if (mParent != null) { mParent.mChildren.Remove(this); mParent.mChildren.Insert(Mathf.Clamp(i, 0, mParent.mChildren.Count), this); } }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.mParent) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform c in mChildren.ToArray()) c.SetParent(null, true); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
@@ -394,7 +339,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string path) { return Find(path); }
 
         public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
         public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value.normalized; } }
@@ -417,20 +361,14 @@ namespace UnityEngine
         }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
-        public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 l = Quaternion.Inverse(rotation) * (p - position); Vector3 s = lossyScale;
             return new Vector3(Div(l.x, s.x), Div(l.y, s.y), Div(l.z, s.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public void Translate(Vector3 d) { Translate(d, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(Vector3 d, Space space) { position += space == Space.Self ? rotation * d : d; }
         public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
         public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
@@ -452,25 +390,16 @@ namespace UnityEngine
             position = point + q * (position - point);
             rotation = q * rotation;
         }
-        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-        public void LookAt(Vector3 target) { LookAt(target, Vector3.up); }
-        public void LookAt(Vector3 target, Vector3 worldUp) { rotation = Quaternion.LookRotation(target - position, worldUp); }
     }
 
     public class RectTransform : Transform
     {
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
-        public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
-        public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
-        public Vector2 offsetMin { get; set; }
-        public Vector2 offsetMax { get; set; }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -490,28 +419,11 @@ namespace UnityEngine
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float mUntil;
-        public WaitForSecondsRealtime(float s) { mUntil = Time.realtimeSinceStartup + s; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < mUntil; } }
-    }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
 
     // Attributes: accepted on any target.
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = true)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
     [AttributeUsage(AttributeTargets.All, AllowMultiple = true)]
     public class RangeAttribute : Attribute
     {

@@ -15,9 +15,6 @@ namespace UnityEngine
         public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
         public static float timeScale = 1f;
         public static int frameCount;
-        public static float fixedDeltaTime { get { return EngineLoop.FrameTime; } set { } }
-        public static float unscaledTime { get { return realtimeSinceStartup; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -72,12 +69,8 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && sHeld; }
         public static bool GetKeyDown(KeyCode key) { return sKeys.Contains(key); }
         public static bool GetKey(KeyCode key) { return sKeys.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool anyKeyDown { get { return sKeys.Count > 0 || sDown; } }
         public static float GetAxis(string name) { float v; return sAxes.TryGetValue(name, out v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
         public static bool GetButton(string name) { return false; }
-        public static bool GetButtonDown(string name) { return false; }
         public static string[] GetJoystickNames() { return new string[0]; }
 
         // One touch mirrors the mouse: present while the button is held and in the frame it is released.
@@ -93,18 +86,10 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
-
     public static class Application
     {
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static bool runInBackground;
-        public static int targetFrameRate = -1;
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static int loadedLevel { get { return EngineLoop.CurrentSceneIndex; } }
-        public static string loadedLevelName { get { return EngineLoop.CurrentScene; } }
-        public static string persistentDataPath { get { return Path.GetTempPath(); } }
         public static void LoadLevel(int index) { EngineLoop.sPendingLoad = EngineLoop.SceneName(index); }
         public static void LoadLevel(string name) { EngineLoop.sPendingLoad = name; }
         public static void OpenURL(string url) { Console.WriteLine("open url: " + url); }
@@ -123,22 +108,17 @@ namespace UnityEngine
         public static int width { get { return 1280; } }
         public static int height { get { return 720; } }
         public static int sleepTimeout = SleepTimeout.SystemSetting;
-        public static float dpi { get { return 160; } }
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("error: " + message); }
         public static void LogException(Exception e)
         {
             string at = (e.StackTrace ?? "").Split('\n')[0].Trim();
             Console.WriteLine("exception: " + e.GetType().Name + ": " + e.Message + " " + at);
         }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawRay(Vector3 a, Vector3 b) { }
     }
 
     public static class PlayerPrefs
@@ -151,9 +131,7 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0f) { object v; return sValues.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { object v; return sValues.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return sValues.ContainsKey(key); }
-        public static void DeleteKey(string key) { sValues.Remove(key); }
         public static void DeleteAll() { sValues.Clear(); }
-        public static void Save() { }
 
         // Host side: one line per key, "key<TAB>type<TAB>value", as a device's storage would keep them.
         public static void LoadFrom(string path)
@@ -194,7 +172,6 @@ namespace UnityEngine
     }
     public class Texture2D : Texture
     {
-        public Texture2D(int w, int h) { width = w; height = h; }
         public Texture2D(string name) : base(name) { }
     }
     public class Sprite : Object
@@ -209,22 +186,17 @@ namespace UnityEngine
         public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
-    public class Shader : Object { }
-    public class Mesh : Object { }
-    public class Font : Object { }
 
     public class Material : Object
     {
         public Color color = Color.white;
         public Texture mainTexture;
-        public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
-        public Shader shader;
         public List<string> mFloatNames = new List<string>();
         public List<float> mFloatValues = new List<float>();
         public Material() { }
         public Material(Material source)
         {
-            name = source.name; color = source.color; mainTexture = source.mainTexture; shader = source.shader;
+            name = source.name; color = source.color; mainTexture = source.mainTexture;
             mFloatNames.AddRange(source.mFloatNames); mFloatValues.AddRange(source.mFloatValues);
         }
         public float GetFloat(string n) { int i = mFloatNames.IndexOf(n); return i < 0 ? 0 : mFloatValues[i]; }
@@ -233,11 +205,6 @@ namespace UnityEngine
             int i = mFloatNames.IndexOf(n);
             if (i < 0) { mFloatNames.Add(n); mFloatValues.Add(v); } else mFloatValues[i] = v;
         }
-        public bool HasProperty(string n) { return true; }
-        public void SetColor(string n, Color c) { color = c; }
-        public Color GetColor(string n) { return color; }
-        public void SetTexture(string n, Texture t) { mainTexture = t; }
-        public Texture GetTexture(string n) { return mainTexture; }
     }
 
     public partial class Renderer : Component
@@ -255,92 +222,51 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; mOwnMaterial = true; }
         }
-        public Material[] materials { get { return new[] { material }; } set { if (value.Length > 0) material = value[0]; } }
-        public Material[] sharedMaterials { get { return new[] { sharedMaterial }; } set { if (value.Length > 0) sharedMaterial = value[0]; } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class LineRenderer : Renderer { }
     public class TrailRenderer : Renderer
     {
         public float time = 1f, startWidth = 1f, endWidth;
-        public void Clear() { }
     }
-    public class ParticleRenderer : Renderer { }
-    public class MeshFilter : Component { public Mesh mesh, sharedMesh; }
 
     public class ParticleSystem : Component
     {
         [NonSerialized] bool mPlaying;
-        public bool playOnAwake = true, loop;
-        public float duration = 1f, startDelay, startLifetime = 1f, startSpeed = 1f, startSize = 1f;
-        public Color startColor = Color.white;
         public bool isPlaying { get { return mPlaying; } }
-        public bool isStopped { get { return !mPlaying; } }
         public void Play() { mPlaying = true; }
-        public void Play(bool withChildren) { Play(); }
         public void Stop() { mPlaying = false; }
-        public void Stop(bool withChildren) { Stop(); }
         public void Pause() { mPlaying = false; }
         public void Clear() { }
-        public void Emit(int count) { mPlaying = true; }
-        public void Simulate(float t) { }
     }
     public class MeshParticleEmitter : Component
     {
         public bool emit = true;
-        public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
-        public void Emit() { }
-        public void ClearParticles() { }
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f, time;
-        public bool loop, playOnAwake = true, mute;
+        public float volume = 1f, time;
+        public bool loop;
         [NonSerialized] bool mPlaying;
         [NonSerialized] public AudioClip lastPlayed;
         public bool isPlaying { get { return mPlaying && enabled; } }
         public void Play() { if (enabled) { mPlaying = true; lastPlayed = clip; } }
-        public void Play(ulong delay) { Play(); }
-        public void PlayDelayed(float delay) { Play(); }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
         public void PlayOneShot(AudioClip c, float volumeScale) { if (enabled) lastPlayed = c; }
         public void Stop() { mPlaying = false; }
         public void Pause() { mPlaying = false; }
-        public void UnPause() { mPlaying = true; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 p) { }
     }
-    public class AudioListener : Behaviour { public static float volume = 1f; }
 
-    public enum LightType { Spot, Directional, Point }
-    public enum LightShadows { None, Hard, Soft }
     public class Light : Behaviour
     {
-        public float shadowStrength = 1f, intensity = 1f, range = 10f;
-        public Color color = Color.white;
-        public LightType type = LightType.Directional;
-        public LightShadows shadows = LightShadows.Soft;
+        public float shadowStrength = 1f;
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth, orthographicSize = 5f, aspect = 16f / 9f;
+        public float fieldOfView = 60f;
         public bool orthographic;
-        public Color backgroundColor = Color.black;
-        public int cullingMask = -1;
-        public static Camera main
-        {
-            get
-            {
-                GameObject g = GameObject.FindGameObjectWithTag("MainCamera");
-                return g != null ? g.GetComponent<Camera>() : FindObjectOfType<Camera>();
-            }
-        }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         // Perspective projection of the engine: screen (0,0) bottom left, z the distance along forward.
         public Vector3 WorldToScreenPoint(Vector3 p)
@@ -361,11 +287,6 @@ namespace UnityEngine
             Vector3 p = ScreenToWorldPoint(new Vector3(s.x, s.y, 1f));
             return new Ray(transform.position, p - transform.position);
         }
-        public Vector3 WorldToViewportPoint(Vector3 p)
-        {
-            Vector3 s = WorldToScreenPoint(p);
-            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-        }
     }
 
     // Legacy Animation: named clips whose states advance by deltaTime x speed each frame.
@@ -373,17 +294,15 @@ namespace UnityEngine
     {
         public string name;
         public AnimationClip clip;
-        public float time, speed = 1f, weight = 1f;
+        public float time, speed = 1f;
         public bool enabled;
         public WrapMode wrapMode;
         public float length { get { return clip != null ? clip.length : 0f; } }
-        public float normalizedTime { get { return length > 0 ? time / length : 0; } set { time = value * length; } }
     }
 
     public class Animation : Behaviour, IEnumerable
     {
         public AnimationClip clip;
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
         public List<AnimationState> mStates = new List<AnimationState>();
 
@@ -394,8 +313,6 @@ namespace UnityEngine
             s.clip = c; s.wrapMode = c.wrapMode;
             if (clip == null) clip = c;
         }
-        public AnimationClip GetClip(string clipName) { AnimationState s = this[clipName]; return s != null ? s.clip : null; }
-        public int GetClipCount() { return mStates.Count; }
         public AnimationState this[string clipName]
         {
             get { foreach (AnimationState s in mStates) if (s.name == clipName) return s; return null; }
@@ -411,16 +328,9 @@ namespace UnityEngine
             s.enabled = true; s.time = 0;
             return true;
         }
-        public bool Play(string clipName, PlayMode mode) { return Play(clipName); }
-        public void CrossFade(string clipName) { Play(clipName); }
-        public void CrossFade(string clipName, float fade) { Play(clipName); }
-        public void PlayQueued(string clipName) { Play(clipName); }
         public void Stop() { foreach (AnimationState s in mStates) { s.enabled = false; s.time = 0; } }
         public void Stop(string clipName) { AnimationState s = this[clipName]; if (s != null) s.enabled = false; }
-        public void Rewind() { foreach (AnimationState s in mStates) s.time = 0; }
-        public void Sample() { }
         public bool isPlaying { get { foreach (AnimationState s in mStates) if (s.enabled) return true; return false; } }
-        public bool IsPlaying(string clipName) { AnimationState s = this[clipName]; return s != null && s.enabled; }
 
         internal override void EngineUpdate()
         {
@@ -439,46 +349,29 @@ namespace UnityEngine
             }
         }
     }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
     public class Animator : Behaviour
     {
         public List<string> mNames = new List<string>();
         public List<float> mValues = new List<float>();
-        public float speed = 1f;
-        public void SetInteger(string n, int v) { Set(n, v); }
-        public int GetInteger(string n) { return (int)Get(n); }
-        public void SetFloat(string n, float v) { Set(n, v); }
-        public float GetFloat(string n) { return Get(n); }
-        public void SetBool(string n, bool v) { Set(n, v ? 1 : 0); }
-        public bool GetBool(string n) { return Get(n) != 0; }
-        public void SetTrigger(string n) { Set(n, 1); }
-        public void Play(string state) { }
-        void Set(string n, float v) { int i = mNames.IndexOf(n); if (i < 0) { mNames.Add(n); mValues.Add(v); } else mValues[i] = v; }
-        float Get(string n) { int i = mNames.IndexOf(n); return i < 0 ? 0 : mValues[i]; }
+        public void SetInteger(string n, int v) { int i = mNames.IndexOf(n); if (i < 0) { mNames.Add(n); mValues.Add(v); } else mValues[i] = v; }
     }
 
     public class TextMesh : Component
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize;
-        public float characterSize = 1f;
     }
-    public class GUIElement : Behaviour { }
-    public class GUITexture : GUIElement
+    public class GUITexture : Behaviour
     {
         public Texture texture;
-        public Color color = Color.gray;
-        public Rect pixelInset;
+        public Color color = new Color(0.5f, 0.5f, 0.5f, 1f);
     }
-    public class GUIText : GUIElement
+    public class GUIText : Behaviour
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize;
         public Material material = new Material();
-        public Vector2 pixelOffset;
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -487,11 +380,10 @@ namespace UnityEngine
         public RenderMode renderMode;
         public Camera worldCamera;
         public int sortingOrder;
-        public float scaleFactor = 1f;
     }
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
+        public bool interactable = true;
     }
 }

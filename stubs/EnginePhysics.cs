@@ -6,43 +6,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public bool isKinematic, useGravity = true, detectCollisions = true;
-        public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
-        public RigidbodyConstraints constraints;
-        public CollisionDetectionMode collisionDetectionMode;
-        [NonSerialized] bool mSleeping;
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
-        public void AddForce(Vector3 f, ForceMode mode)
-        {
-            float dt = Time.fixedDeltaTime;
-            if (mode == ForceMode.Force) velocity += f * dt / mass;
-            else if (mode == ForceMode.Acceleration) velocity += f * dt;
-            else if (mode == ForceMode.Impulse) velocity += f / mass;
-            else velocity += f;
-        }
-        public void AddTorque(Vector3 t) { angularVelocity += t * Time.fixedDeltaTime / mass; }
-        public void AddTorque(Vector3 t, ForceMode mode) { angularVelocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? t : t * Time.fixedDeltaTime; }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion q) { transform.rotation = q; }
-        public void Sleep() { mSleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-        public void WakeUp() { mSleeping = false; }
-        public bool IsSleeping() { return mSleeping; }
-        internal bool Sleeping { get { return mSleeping; } set { mSleeping = value; } }
+        public bool isKinematic, useGravity = true;
     }
 
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
-        public PhysicMaterial material, sharedMaterial;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         // Closest point of the collider's volume to p, and whether p lies inside.
         internal virtual Vector3 Closest(Vector3 p, out bool inside) { inside = false; return transform.position; }
@@ -84,22 +56,9 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : SphereCollider { public float height = 2f; public int direction = 1; }
-    public class MeshCollider : BoxCollider { public Mesh sharedMesh; public bool convex; }
-    public class PhysicMaterial : Object { public float bounciness, dynamicFriction, staticFriction; }
-
-    public struct ContactPoint
-    {
-        public Vector3 point, normal;
-        public Collider thisCollider, otherCollider;
-    }
-
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
-        public ContactPoint[] contacts { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
     }
@@ -134,13 +93,12 @@ namespace UnityEngine
                 Collider col = c as Collider;
                 if (col != null && col.enabled) colliders.Add(col);
                 Rigidbody rb = c as Rigidbody;
-                if (rb != null && !rb.isKinematic && !rb.Sleeping) bodies.Add(rb);
+                if (rb != null && !rb.isKinematic) bodies.Add(rb);
             }
             HashSet<long> touching = new HashSet<long>();
             foreach (Rigidbody rb in bodies)
             {
                 if (rb.useGravity) rb.velocity += gravity * dt;
-                if (rb.drag > 0) rb.velocity *= Mathf.Clamp01(1f - rb.drag * dt);
                 SphereCollider own = rb.GetComponent<SphereCollider>();
                 float r = own != null ? Mathf.Max(own.Radius, 0.01f) : 0.1f;
                 int steps = Mathf.Clamp(Mathf.CeilToInt(rb.velocity.magnitude * dt / (r * 0.5f)), 1, 20);
@@ -150,7 +108,7 @@ namespace UnityEngine
                     rb.transform.position += rb.velocity * h;
                     if (rb.angularVelocity.sqrMagnitude > 0)
                         rb.transform.rotation = Quaternion.AngleAxis(rb.angularVelocity.magnitude * h * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
-                    if (own != null && own.enabled && rb.detectCollisions) Contacts(rb, own, colliders, touching);
+                    if (own != null && own.enabled) Contacts(rb, own, colliders, touching);
                 }
             }
             sTouching = touching;
@@ -179,7 +137,6 @@ namespace UnityEngine
                 }
                 Vector3 n = other is SphereCollider ? d.normalized : inside ? (c - other.WorldCenter).normalized : (c - p).normalized;
                 if (n.sqrMagnitude < 0.5f) n = Vector3.up;
-                Vector3 rel = rb.velocity;
                 float vn = Vector3.Dot(rb.velocity, n);
                 if (vn < 0) rb.velocity -= (1f + Restitution) * vn * n;
                 Vector3 surface = other is SphereCollider ? other.WorldCenter + n * reach : p + n * own.Radius;
@@ -187,9 +144,8 @@ namespace UnityEngine
                 else rb.transform.position += (p - c) + n * own.Radius;
                 if (first)
                 {
-                    ContactPoint cp = new ContactPoint { point = p, normal = n, thisCollider = own, otherCollider = other };
-                    Send(own.gameObject, "OnCollisionEnter", new Collision { collider = other, rigidbody = other.attachedRigidbody, relativeVelocity = rel, contacts = new[] { cp } });
-                    Send(other.gameObject, "OnCollisionEnter", new Collision { collider = own, rigidbody = rb, relativeVelocity = -rel, contacts = new[] { cp } });
+                    Send(own.gameObject, "OnCollisionEnter", new Collision { collider = other });
+                    Send(other.gameObject, "OnCollisionEnter", new Collision { collider = own });
                 }
             }
         }

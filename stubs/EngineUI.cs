@@ -76,16 +76,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-        public int buildIndex;
-    }
     public static class SceneManager
     {
         public static void LoadScene(string name) { Application.LoadLevel(name); }
-        public static void LoadScene(int index) { Application.LoadLevel(index); }
-        public static Scene GetActiveScene() { return new Scene { name = EngineLoop.CurrentScene, buildIndex = EngineLoop.CurrentSceneIndex }; }
     }
 }
 
@@ -95,38 +88,11 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject;
     }
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 position, delta;
-    }
-    public interface IEventSystemHandler { }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface ISelectHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler { void OnDeselect(BaseEventData eventData); }
 
-    public class EventSystem : UIBehaviour
-    {
-        public static EventSystem current;
-        public GameObject firstSelectedGameObject;
-        [NonSerialized] GameObject mSelected;
-        public bool sendNavigationEvents = true;
-        public GameObject currentSelectedGameObject { get { return mSelected; } }
-        public EventSystem() { current = this; }
-        public void SetSelectedGameObject(GameObject go) { SetSelectedGameObject(go, new BaseEventData(this)); }
-        public void SetSelectedGameObject(GameObject go, BaseEventData data)
-        {
-            if (mSelected == go) return;
-            if (mSelected) foreach (IDeselectHandler h in mSelected.GetComponents<IDeselectHandler>()) h.OnDeselect(data);
-            mSelected = go;
-            if (go) foreach (ISelectHandler h in go.GetComponents<ISelectHandler>()) h.OnSelect(data);
-        }
-        public bool IsPointerOverGameObject() { return false; }
-    }
+    public class EventSystem : UIBehaviour { }
     public class StandaloneInputModule : UIBehaviour { }
 }
 
@@ -135,65 +101,35 @@ namespace UnityEngine.UI
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
-        public Material material;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { color = new Color(color.r, color.g, color.b, alpha); }
-        public void CrossFadeColor(Color c, float duration, bool ignoreTimeScale, bool useAlpha) { color = c; }
-        public virtual void SetAllDirty() { }
-        public virtual void SetNativeSize() { }
     }
-    public class MaskableGraphic : Graphic { public bool maskable = true; }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] string m_Text = "";
         public int fontSize = 14;
-        public Font font;
-        public TextAnchor alignment;
-        public bool resizeTextForBestFit;
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
     }
 
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-        public enum OriginHorizontal { Left, Right }
-        public Sprite sprite, overrideSprite;
-        public Type type;
-        public FillMethod fillMethod;
+        public Sprite sprite;
         public int fillOrigin;
-        public bool fillClockwise = true, preserveAspect;
         [SerializeField] float m_FillAmount = 1f;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
 
     public struct SpriteState
     {
-        public Sprite highlightedSprite, pressedSprite, disabledSprite, selectedSprite;
-    }
-    public struct ColorBlock
-    {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
+        public Sprite highlightedSprite, pressedSprite, disabledSprite;
     }
 
     public class Selectable : UIBehaviour
     {
-        public enum Transition { None, ColorTint, SpriteSwap, Animation }
         public bool interactable = true;
         public Graphic targetGraphic;
-        public Transition transition = Transition.ColorTint;
         public SpriteState spriteState;
-        public ColorBlock colors;
         public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
-        public bool IsInteractable() { return interactable; }
-        public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
     }
 
     public class Button : Selectable
@@ -208,8 +144,6 @@ namespace UnityEngine.UI
         public class ToggleEvent : Events.UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
         [NonSerialized] ToggleEvent m_OnValueChanged = new ToggleEvent();
-        public Graphic graphic;
-        public ToggleGroup group;
         public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public bool isOn
         {
@@ -217,7 +151,6 @@ namespace UnityEngine.UI
             set { if (m_IsOn == value) return; m_IsOn = value; m_OnValueChanged.Invoke(value); }
         }
     }
-    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
 
     public class Slider : Selectable
     {
@@ -226,7 +159,6 @@ namespace UnityEngine.UI
         public bool wholeNumbers;
         [SerializeField] float m_Value;
         [NonSerialized] SliderEvent m_OnValueChanged = new SliderEvent();
-        public RectTransform fillRect, handleRect;
         public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public float value
         {
@@ -239,7 +171,6 @@ namespace UnityEngine.UI
                 m_Value = v; m_OnValueChanged.Invoke(v);
             }
         }
-        public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, m_Value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
     }
 
     public class Scrollbar : Selectable
@@ -249,7 +180,6 @@ namespace UnityEngine.UI
         public float size = 0.2f;
         public int numberOfSteps;
         [NonSerialized] ScrollEvent m_OnValueChanged = new ScrollEvent();
-        public RectTransform handleRect;
         public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public float value
         {
@@ -264,24 +194,10 @@ namespace UnityEngine.UI
         }
     }
 
-    public class ScrollRect : UIBehaviour
-    {
-        public RectTransform content, viewport;
-        public Scrollbar horizontalScrollbar, verticalScrollbar;
-        public Vector2 normalizedPosition;
-        public float horizontalNormalizedPosition, verticalNormalizedPosition;
-    }
-
-    public class BaseMeshEffect : UIBehaviour { }
-    public class Shadow : BaseMeshEffect
+    public class Shadow : UIBehaviour
     {
         public Color effectColor = new Color(0f, 0f, 0f, 0.5f);
         public Vector2 effectDistance = new Vector2(1f, -1f);
-        public bool useGraphicAlpha = true;
     }
     public class Outline : Shadow { }
-    public class CanvasScaler : UIBehaviour { public Vector2 referenceResolution = new Vector2(800, 600); }
-    public class GraphicRaycaster : UIBehaviour { }
-    public class LayoutElement : UIBehaviour { }
-    public class Mask : UIBehaviour { }
 }
