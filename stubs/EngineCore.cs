@@ -81,7 +81,6 @@ namespace UnityEngine
         [NonSerialized] internal List<Component> mComponents = new List<Component>();
         [NonSerialized] internal bool mActiveSelf = true;
         [NonSerialized] internal bool mKeep;
-        [NonSerialized] internal bool mPrefabHeld;
         [NonSerialized] internal int mOrder;
         public int layer;
         public string tag = "Untagged";

@@ -12,9 +12,8 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime, unscaledDeltaTime, realtimeSinceStartup, timeSinceLevelLoad;
+        public static float time, deltaTime;
         public static float timeScale = 1f;
-        public static int frameCount;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -47,7 +46,6 @@ namespace UnityEngine
         internal static bool sNextHeld, sHeld, sDown, sUp;
         internal static readonly HashSet<KeyCode> sNextKeys = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> sKeys = new HashSet<KeyCode>();
-        internal static readonly Dictionary<string, float> sAxes = new Dictionary<string, float>();
         public static bool multiTouchEnabled = true;
         public static Vector3 acceleration = Vector3.zero;
         public static Vector3 mousePosition { get; private set; }
@@ -69,7 +67,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && sHeld; }
         public static bool GetKeyDown(KeyCode key) { return sKeys.Contains(key); }
         public static bool GetKey(KeyCode key) { return sKeys.Contains(key); }
-        public static float GetAxis(string name) { float v; return sAxes.TryGetValue(name, out v) ? v : 0f; }
+        public static float GetAxis(string name) { return 0f; }
         public static bool GetButton(string name) { return false; }
         public static string[] GetJoystickNames() { return new string[0]; }
 

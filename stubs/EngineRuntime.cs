@@ -16,8 +16,6 @@ namespace UnityEngine
         static readonly Dictionary<int, string> sNames = new Dictionary<int, string>();
         internal static string sPendingLoad;
         public static bool QuitRequested;
-        public static string CurrentScene = "";
-        public static int CurrentSceneIndex;
 
         public static void RegisterScene(string name, int buildIndex, Action build)
         {
@@ -35,10 +33,6 @@ namespace UnityEngine
             foreach (GameObject go in World.Objects.ToArray())
                 if (!go.mDestroyed && go.transform.parent == null && !go.mKeep) World.DestroyNow(go);
             sPendingLoad = null;
-            CurrentScene = name;
-            CurrentSceneIndex = -1;
-            foreach (KeyValuePair<int, string> kv in sNames) if (kv.Value == name) CurrentSceneIndex = kv.Key;
-            Time.timeSinceLevelLoad = 0;
             World.Holding = true;
             try { build(); }
             finally { World.Holding = false; }
@@ -48,12 +42,8 @@ namespace UnityEngine
         public static void Step()
         {
             Input.BeginFrame();
-            Time.unscaledDeltaTime = FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.timeSinceLevelLoad += Time.deltaTime;
-            Time.realtimeSinceStartup += FrameTime;
-            Time.frameCount++;
             World.RunStarts();
             if (Time.timeScale > 0)
             {
@@ -79,7 +69,6 @@ namespace UnityEngine
 
         public static void SetMouse(Vector3 position, bool held) { Input.sNextMouse = position; Input.sNextHeld = held; }
         public static void PressKey(KeyCode key) { Input.sNextKeys.Add(key); }
-        public static void SetAxis(string axis, float value) { Input.sAxes[axis] = value; }
     }
 
     internal static class World
