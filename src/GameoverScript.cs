@@ -152,9 +152,10 @@ public class GameoverScript : GuiItemsManagerExtended
 		mGUIHandler = GUIHandler._sinstance;
 
 		// The flag is false only when this screen is rebuilt on return from the Coins page. In
-		// that case the entry animation and the bonus are skipped once, and the flag is reset for
-		// the next visit.
+		// that case the banking of the round's coins, the entry animation and the bonus are
+		// skipped once, and the flag is reset for the next visit.
 		if (GameModeHandler._instance._bCoinsPAgeFromGameover) {
+			DataHandler._instance._TotalCoins += mDataHandler._iAwardedCoins;
 			DoEntry();
 		} else {
 			GameModeHandler._instance._bCoinsPAgeFromGameover = true;
@@ -179,11 +180,10 @@ public class GameoverScript : GuiItemsManagerExtended
 		GUIHandler._sinstance.AddGoalsText (_TeBasket);
 		GUIHandler._sinstance.AddCombosText (_TeCombos);
 		mGUIHandler.AddCurrentScoreText (_TeScore);
-		// The awarded coins are added to the total here, before any bonus. The bonus step later
-		// reads this updated total.
+		// The awarded coins were added to the total above, on the first Start only, before any
+		// bonus. The bonus step later reads this updated total.
 		mfCoinsCollected = mDataHandler._iAwardedCoins;
 		
-		DataHandler._instance._TotalCoins += (int)mfCoinsCollected;
 		_TeCoinsGained.text = " " + mfCoinsCollected;
 		
 		mGUIHandler.AddTextToList (_TeCoins);
@@ -429,7 +429,7 @@ public class GameoverScript : GuiItemsManagerExtended
 		}
 
 		SoundHandler.instance.PlayOneShotClip( ePlayClip.ButtonClick );
-		mGUIHandler._isReachedTarget = true;
+		mGUIHandler._isReachedTarget = false;
 
 		mStrButtonName = pitemname.name;
 

@@ -74,10 +74,11 @@ public class JobTests
         Game.StartRound();
         Game.Run(Game.Score, "wait 5");
         Game.Misses(5);
-        string over = Game.Run("set DataHandler _CurrentScore 6000", "key Escape", "wait 3", "tap Info", "show");
+        string over = Game.Run("set DataHandler _CurrentScore 6000", "key Escape", "wait 0.8", "tap Info", "wait 3", "show");   // a tap while the bar fills
         Assert.Matches("external: Send_Score 1_6000\\s+external: Send_Achievement 2", over);
         Assert.Matches("(?s)texts: Out Of Balls ! \\| 6000 \\| New High Score .*Game Details.*coins 43 ", over);   // 3 for the goal, 40 from the bar
-        string menu = Game.Run("tap MainMenu", "wait 4", "show", "get DataHandler _BestScoreArcade");
+        string menu = Game.Run("tap Coin", "wait 1", "tap Back", "wait 1", "tap Coin", "wait 1", "tap Back", "wait 1",   // the round's coins are banked once
+            "tap MainMenu", "wait 4", "show", "get DataHandler _BestScoreArcade");
         Assert.Matches("(?s)MainMenu_Android.*coins 43 .*_BestScoreArcade = 6000", menu);
     }
 
