@@ -82,6 +82,7 @@ public class DailyRewards_G : MonoBehaviour
 		_iDaysGone = 0;
 		_DTStoredValue = DateTime.Now;
 		PlayerPrefs.SetString("TimeStored",string.Empty+_DTStoredValue.Ticks);
+		TimeCalculation();
 		
 		// Restarts from day 0 with no gift collected and the button usable again.
 		DataHandler._instance._IsCompleteADay = 0;

@@ -315,6 +315,21 @@ public class RuleTests
         Assert.Equal(0, PlayerPrefs.GetInt("Dayscompleted"));
     }
 
+    [Theory]
+    [InlineData(5, 5)]   // the cycle's five gifts collected, opened the next day
+    [InlineData(2, 7)]   // day 2 collected, then six days away
+    public void ACycleThatEndedWhileTheGameWasClosedOpensOnDayOne(int collected, int daysSinceStart)
+    {
+        Game.Start();
+        PlayerPrefs.SetInt("Dayscompleted", collected);
+        PlayerPrefs.SetInt("DailyBonusActivate", 1);
+        PlayerPrefs.SetString("TimeStored", "" + DateTime.Now.AddDays(-daysSinceStart).AddSeconds(-1).Ticks);
+        EngineLoop.LoadScene("SideControl");    // the game opened again on that saved data
+        Assert.Matches("(?s)Day 1.*buttons: Close CollectCoins WatchVideo", Game.Run("wait 1", "tap DailyRewards", "wait 1", "show"));
+        Game.Run("tap CollectCoins", "wait 2");
+        Assert.Equal(50, Data._TotalCoins);
+    }
+
     // ---- levels ----
 
     [Fact]
