@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class GUIItemsManager : MonoBehaviour {
 
-    const float                 STATE_TIME = 0.25f;
+    const float                 STATE_TIME = 0.1f;
 
     public ScreenManager        _ScreenManager;
     public bool                 _IsButtonInteractable;

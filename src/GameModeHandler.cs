@@ -13,7 +13,7 @@ public enum eBallFeatures { ScoreIncrease, AddTimeAndBalls, AddQuickshotTime, Co
 public class GameModeHandler : MonoBehaviour
 {
 	public static GameModeHandler _instance;
-	public bool _bIsReleased = true;
+	public bool _bIsReleased = false;
 	public float _fRefTime;
 	public bool _bIsGoalDone = false;
 	public bool _bIsPerfectGoal = true;
@@ -160,7 +160,7 @@ public class GameModeHandler : MonoBehaviour
 			}
 		} else {
 			// At zero, a goal still in flight is scored first. Otherwise revive is offered only if
-			// a ball has been released and the game is not over yet.
+			// no ball is in flight (none released, or its result came) and the game is not over yet.
 			_fRefTime = 0;
 			if (_bIsGoalDone) {
 				GoalMade ();

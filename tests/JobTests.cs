@@ -33,14 +33,17 @@ public class JobTests
     }
 
     [Fact]   // 3
-    public void TimeAttackCountsDownGainsTimeAndTimesOut()
+    public void TimeAttackCountsDownTimesOutAndGainsTime()
     {
-        Game.Start();
+        Game.Start(coins: 100);
         Game.StartRound("TimeAttack");
-        Assert.Contains("time 56 ", Game.Run(Game.Score, "wait 5", "show"));   // 58 - 5 + 3 for the goal
-        Assert.Contains("lastPlayed = \"TimeOutBuzzer\"", Game.Run("wait 54.3", "get SoundHandler _SoundSource.lastPlayed"));   // 2.5 s left
-        string end = Game.Run("wait 2", "show", "wait 2", "show");
-        Assert.Matches("(?s)\\[Popup\\] TimeOut\\s+texts: Time Up.*\\[Popup\\] Revive\\s+texts: [^\n]*\\+10 Seconds", end);
+        string s = Game.Run("wait 55.8", "get SoundHandler _SoundSource.lastPlayed", "wait 4.5", "show", "wait 1.5", "show");   // no throw yet
+        Assert.Matches("(?s)lastPlayed = \"TimeOutBuzzer\".*\\[Popup\\] TimeOut\\s+texts: Time Up.*\\[Popup\\] Revive\\s+texts: [^\n]*\\+10 Seconds", s);
+        string bought = Game.Run("tap Buy", "wait 1", Game.Score, "wait 5", "show");
+        Assert.Contains("time 6 ", bought);   // 10 bought, 3 for the goal
+        s += bought + Game.Run("wait 10", "show");
+        Assert.Contains("[Popup] Revive", s);
+        Assert.DoesNotContain("exception", s);   // each TimeOut popup is gone before Gameplay
     }
 
     [Fact]   // 4
