@@ -9,6 +9,8 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class GUIItemsManager : MonoBehaviour {
 
+    // Per step: a popup's exit must end within the 0.3 s the game leaves it (TimeOut closes after
+    // 1 s, Gameplay goes 1.3 s after TimeOut opens).
     const float                 STATE_TIME = 0.1f;
 
     public ScreenManager        _ScreenManager;
