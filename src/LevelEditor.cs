@@ -127,21 +127,23 @@ public class LevelEditor : MonoBehaviour
         {
             _bClearLevel = false;
 
-            GetLevelWithIndex(_iCurrentLevel - 1)._PlayerInfo = new PlayerInfo(null);
+            GetLevelWithIndex(_iCurrentLevel)._PlayerInfo = new PlayerInfo(null);
 
-            GetLevelWithIndex(_iCurrentLevel - 1)._BasketInfo = new BasketInfo(null);
+            GetLevelWithIndex(_iCurrentLevel)._BasketInfo = new BasketInfo(null);
 
-            GetLevelWithIndex(_iCurrentLevel - 1)._liObstacleInfo.Clear();
+            GetLevelWithIndex(_iCurrentLevel)._liObstacleInfo.Clear();
             
 
         }
         else if (_bClearBasketInfo)
         {
-            GetLevelWithIndex(_iCurrentLevel - 1)._BasketInfo = new BasketInfo(null);
+            _bClearBasketInfo = false;
+            GetLevelWithIndex(_iCurrentLevel)._BasketInfo = new BasketInfo(null);
         }
         else if (_bClearObstacleInfo)
         {
-            GetLevelWithIndex(_iCurrentLevel - 1)._liObstacleInfo.Clear();
+            _bClearObstacleInfo = false;
+            GetLevelWithIndex(_iCurrentLevel)._liObstacleInfo.Clear();
         }
     }
 

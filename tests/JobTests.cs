@@ -209,9 +209,13 @@ public class JobTests
     {
         Game.Start();
         Game.StartRound();
-        string s = Game.Run("set LevelEditor _bisLevelEditMode true", "set LevelEditor _iCurrentLevel 1", "set LevelEditor _bClearLevel true", "wait 0.1",
+        string s = Game.Run("set LevelEditor _bisLevelEditMode true", "set LevelEditor _iCurrentLevel 1",
+            "set LevelEditor _bClearBasketInfo true", "set LevelEditor _bClearObstacleInfo true", "wait 0.1", "set LevelEditor _iCurrentLevel 0", "wait 0.1",
+            "get LevelEditor _bClearBasketInfo", "get LevelEditor _bClearObstacleInfo", "get LevelEditor _Levels");
+        Assert.Matches("_bClearBasketInfo = false\\s+\\S+ = false\\s+\\S+ = \\[\\{[^\n]*\"_Curve\": \\{\"mKeys[^\n]*\"_Curve\": null", s);   // level 1's basket cleared once, level 0's kept
+        s = Game.Run("set LevelEditor _bClearLevel true", "wait 0.1",
             "set LevelEditorSwapper _iLevelToBeSwapped 1", "set LevelEditorSwapper _bSwapLevels true", "wait 0.1",
-            "set LevelEditor _bLoadCurrentLevel true", "wait 0.1", "get PlayerHandler _PlayerInfo");
+            "set LevelEditor _iCurrentLevel 1", "set LevelEditor _bLoadCurrentLevel true", "wait 0.1", "get PlayerHandler _PlayerInfo");
         Assert.Contains("_PlayerInfo = {\"_iArcRadius\": 1, \"_iPosNumber\": 0}", s);   // level 0 cleared, swapped to 1, loaded (radius clamped)
         string levels = Game.Run("set LevelEditor _iCurrentLevel 0", "set LevelEditor _bSaveLevel true", "wait 0.1",
             "set LevelEditorSwapper _iLevelToDelete 1", "set LevelEditorSwapper _bDeleteLevel true", "wait 0.1", "get LevelEditor _Levels");
