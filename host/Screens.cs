@@ -297,6 +297,7 @@ public static class Screens
         s._TeTimer = T(s._BClaimButton, "Timer");     // the claim label and the countdown
         s._Timer = s._TeTimer.rectTransform;
         s._TeTotalCoins = T(s, "TotalCoins");
+        s._TeTotalCoins.gameObject.AddComponent<Animator>();   // GUIHandler.PlayScaleAnimation's pulse
         s._CoinsText = Pulse(s._TeTotalCoins, false);
         s._TextBuy = Off(T(s, "MovingCoins"));
         Button watch = B(s, "Watch");

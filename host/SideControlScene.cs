@@ -214,6 +214,8 @@ public static class SideControlScene
         GameObject model = Node("PlayerModel", player.transform, Vector3.zero);
         Animation playerAnim = Clips(model);
         model.AddComponent<ballTapSound>();
+        // The dribble: the ball touches the floor half way through the clip.
+        playerAnim["Tap"].clip.events = new[] { new AnimationEvent { time = 0.5f, functionName = "TapSound" } };
         PlayerBallTextureChanging skins = player.AddComponent<PlayerBallTextureChanging>();
         skins._GoPlayerBody = Part("Body", model.transform, new Vector3(0f, 1.1f, 0f));
         skins._GoPlayerHeir = Part("Hair", model.transform, new Vector3(0f, 1.9f, 0f));

@@ -516,6 +516,9 @@ public class GUIHandler : MonoBehaviour
     }
     public void PlayScaleAnimation(GameObject Scalingobj)
     {
+        // The pulse plays for a second; CAfterDelay then calls ReceivedCallBackToStopAnimation.
+        Scalingobj.GetComponent<Animator>().SetInteger("PlayIndex", 1);
+        new GameObject("CAfterDelay").AddComponent<CAfterDelay>().StartNewDelay(Scalingobj, 1f);
     }
     public void ReceivedCallBackToStopAnimation(GameObject Scalingobj)
     {

@@ -159,8 +159,15 @@ namespace UnityEngine
     {
         public float length = 1f;
         public WrapMode wrapMode;
+        public AnimationEvent[] events = new AnimationEvent[0];
         public AnimationClip() { }
         public AnimationClip(float length) { this.length = length; }
+    }
+    // Calls functionName on the animated object's scripts when the playing state passes time.
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
     }
     public class Texture : Object
     {
@@ -336,7 +343,11 @@ namespace UnityEngine
             foreach (AnimationState s in mStates)
             {
                 if (!s.enabled) continue;
+                float from = s.time;
                 s.time += Time.deltaTime * s.speed;
+                foreach (AnimationEvent e in s.clip.events)
+                    if (e.time > from && e.time <= s.time)
+                        foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>()) Messages.Call(mb, e.functionName);
                 if (s.time >= s.length || s.time < 0)
                 {
                     WrapMode m = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;

@@ -26,8 +26,9 @@ public class JobTests
         Game.Start();
         string start = Game.Run("wait 1", "tap Arcade", "wait 1", "show", "tap Next", "wait 4", "show", "drag 400 300 505 405", "wait 1");
         Assert.Matches("(?s)CurrentSelection.*\\[Main\\] Gameplay.*score 0 balls 5", start);   // the walk-in starts play
-        string goals = Game.Run(Game.Score, "wait 2", "show", "wait 3", Game.Score, "wait 5", "show");
+        string goals = Game.Run(Game.Score, "wait 2", "show", "wait 3", Game.Score, "wait 5", "show", "get SoundHandler _SoundSource.lastPlayed");
         Assert.Matches("(?s)ScoreParticle\\s+texts: [^|]+ \\| \\+50 \\| X  1.*texts: Balls Left \\| 5 \\| 150 \\| 2 \\| 2 \\| 6 ", goals);   // 50 + 2 x 50
+        Assert.Contains("lastPlayed = \"BallTap\"", goals);   // the player dribbles while waiting to throw
         Assert.Matches("(?s)GoalMiss.*balls 4", Game.Run(Game.Miss, "wait 2", "show"));
         Assert.Contains("[Popup] Revive", Game.Misses(4));
     }
@@ -129,7 +130,8 @@ public class JobTests
         string claimed = Game.Run("wait 1", "tap Claim", "wait 1", "tap CollectCoins", "wait 2", "show");
         Assert.Matches("(?s)texts: 00:59:5\\d .*buttons: \\(CollectCoins\\).*coins 20 ", claimed);
         ExternalInterfaceHandler.TestAnswer = "true";   // watched
-        Assert.Matches("(?s)external: Show_Video_Ads.*coins 120 ", Game.Run("tap Watch", "wait 2", "show"));
+        string paid = Game.Run("tap Watch", "get Animator mValues", "wait 2", "show", "get Animator mValues", "get CAfterDelay name");
+        Assert.Matches("(?s)external: Show_Video_Ads.*mValues = \\[1\\].*coins 120 .*mValues = \\[0\\]\\s+cannot run 'get CAfterDelay name': no active", paid);   // the total pulses, then CAfterDelay stops it and goes
         Assert.Contains("texts: Free Coins | Remove Ads | 120", Game.Run("tap Close", "wait 1", "show"));
     }
 
@@ -274,12 +276,5 @@ public class JobTests
         s = Game.Call(() => { spots.Init(); Vector3 used = spots.GetPlayerNewPos; spots.RemoveCurrentPosAfterLevel(); },
             "get BBLevelManager _iCurrentRadius", "get BBLevelManager mListV3ControllerPos");
         Assert.Matches("_iCurrentRadius = 4\\s+\\S+ = \\[(\\{[^}]*\\}, ){2}\\{[^}]*\\}\\]", s);   // 4 spots less the one used
-        s = Game.Call(() => BBSideControlHandler.sinstance._AnimPlayer.GetComponent<ballTapSound>().TapSound(), "get SoundHandler _SoundSource.lastPlayed");
-        Assert.Contains("lastPlayed = \"BallTap\"", s);
-        GameObject scaled = new GameObject("Scaled");
-        scaled.AddComponent<Animator>().SetInteger("PlayIndex", 2);
-        s = Game.Call(() => new GameObject("Delay").AddComponent<CAfterDelay>().StartNewDelay(scaled, 0.5f),
-            "get Animator mValues", "wait 0.6", "get Animator mValues", "get CAfterDelay name");
-        Assert.Matches("mValues = \\[2\\]\\s+\\S+ = \\[0\\]\\s+cannot run 'get CAfterDelay name': no active CAfterDelay", s);   // reset, then gone
     }
 }
