@@ -211,18 +211,24 @@ public class JobTests
     {
         Game.Start();
         Game.StartRound();
-        string s = Game.Run("set LevelEditor _bisLevelEditMode true", "set LevelEditor _iCurrentLevel 1",
-            "set LevelEditor _bClearBasketInfo true", "set LevelEditor _bClearObstacleInfo true", "wait 0.1", "set LevelEditor _iCurrentLevel 0", "wait 0.1",
+        // The medium set, whose levels 3 and 4 have an obstacle; edit mode works on it by number.
+        Game.Run("set LevelHandler miHardnessLoading 3", "set LevelEditor _bLoadCurrentLevel true", "wait 0.1", "set LevelEditor _bisLevelEditMode true");
+        string s = Game.Run("set LevelEditor _iCurrentLevel 4",
+            "set LevelEditor _bClearBasketInfo true", "set LevelEditor _bClearObstacleInfo true", "wait 0.1", "set LevelEditor _iCurrentLevel 3", "wait 0.1",
             "get LevelEditor _bClearBasketInfo", "get LevelEditor _bClearObstacleInfo", "get LevelEditor _Levels");
-        Assert.Matches("_bClearBasketInfo = false\\s+\\S+ = false\\s+\\S+ = \\[\\{[^\n]*\"_Curve\": \\{\"mKeys[^\n]*\"_Curve\": null", s);   // level 1's basket cleared once, level 0's kept
-        s = Game.Run("set LevelEditor _bClearLevel true", "wait 0.1",
+        Assert.Matches("_bClearBasketInfo = false\\s+\\S+ = false", s);
+        string[] level = Regex.Split(s, "\\{\"_PlayerInfo\"");   // level[i + 1] is level i
+        Assert.Matches("\"_Curve\": \\{\"mKeys[^\n]*\"_liObstacleInfo\": \\[\\{", level[4]);   // level 3 kept
+        Assert.Contains("\"_Curve\": null}, \"_liObstacleInfo\": []", level[5]);   // level 4's basket and obstacle cleared once
+        s = Game.Run("set LevelEditor _iCurrentLevel 0", "set LevelEditor _bClearLevel true", "wait 0.1",
             "set LevelEditorSwapper _iLevelToBeSwapped 1", "set LevelEditorSwapper _bSwapLevels true", "wait 0.1",
             "set LevelEditor _iCurrentLevel 1", "set LevelEditor _bLoadCurrentLevel true", "wait 0.1", "get PlayerHandler _PlayerInfo");
         Assert.Contains("_PlayerInfo = {\"_iArcRadius\": 1, \"_iPosNumber\": 0}", s);   // level 0 cleared, swapped to 1, loaded (radius clamped)
+        Assert.DoesNotContain("exception", s);
         string levels = Game.Run("set LevelEditor _iCurrentLevel 0", "set LevelEditor _bSaveLevel true", "wait 0.1",
             "set LevelEditorSwapper _iLevelToDelete 1", "set LevelEditorSwapper _bDeleteLevel true", "wait 0.1", "get LevelEditor _Levels");
         Assert.Contains("_Levels = [{\"_PlayerInfo\": {\"_iArcRadius\": 1, \"_iPosNumber\": 0}", levels);   // level 0 saved from the scene
-        Assert.Single(Regex.Matches(levels, "_PlayerInfo"));   // level 1 deleted
+        Assert.Equal(4, Regex.Matches(levels, "_PlayerInfo").Count);   // level 1 deleted
     }
 
     [Fact]   // 18
