@@ -218,9 +218,8 @@ public class AcheivementsManager : MonoBehaviour
 		break;
 	
 		case 5:
-		// Strictly greater, while the setter stops writing once the count reaches _iPerfectGoal;
-		// unlocking relies on one write that passes the target.
-		if(_iPerfectGoals > _iPerfectGoal && PlayerPrefs.GetInt("Acheivement5") == 0)
+		// At or past the target: the setter stops writing once the count reaches _iPerfectGoal.
+		if(_iPerfectGoals >= _iPerfectGoal && PlayerPrefs.GetInt("Acheivement5") == 0)
 		{
 			PlayerPrefs.SetInt("Acheivement5",1);
 			ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Achievement,"5");
@@ -232,7 +231,7 @@ public class AcheivementsManager : MonoBehaviour
 		break;
 
 		case 6:
-		if(_i10CombosTask >_iCombosTask1 && PlayerPrefs.GetInt("Acheivement6") == 0)
+		if(_i10CombosTask >=_iCombosTask1 && PlayerPrefs.GetInt("Acheivement6") == 0)
 		{
 			PlayerPrefs.SetInt("Acheivement6",1);
 			ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Send_Achievement,"6");

@@ -271,10 +271,10 @@ public class GameModeHandler : MonoBehaviour
 			AcheivementsManager.instance._i25GoalsTask += 1;
 
 			if (miRefCombo > AcheivementsManager.instance._iCombosTask1) {
-				AcheivementsManager.instance._i10CombosTask = miRefCombo;
+				AcheivementsManager.instance._i10CombosTask = mDataHandler._iComboRef;
 			}
 			if (miRefCombo > AcheivementsManager.instance._iCombosTask2) {
-				AcheivementsManager.instance._i25CombosTask = miRefCombo;
+				AcheivementsManager.instance._i25CombosTask = mDataHandler._iComboRef;
 			}
 		} else {
 			// A miss restores the quick-shot bar's reduce time to its base value.

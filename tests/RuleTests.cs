@@ -132,24 +132,28 @@ public class RuleTests
     public void AchievementsUnlockPastTheirThresholdsAndAreSentOnceUnlocked()
     {
         Game.Start();
-        PlayerPrefs.SetInt("25GoalsTask", 24);
+        PlayerPrefs.SetInt("25GoalsTask", 15);
+        PlayerPrefs.SetInt("_iPerfectGoals", 290);
         PlayerPrefs.SetInt("Contineous15QuickShot", 15);
         Game.StartRound();
-        string[] first = Lines(RoundToGameover());
+        string[] first = Lines(RoundToGameover(10));
         Assert.Equal(25, PlayerPrefs.GetInt("25GoalsTask"));
+        Assert.Equal(10, PlayerPrefs.GetInt("10CombosTask"));   // the combo reached, not the next bonus step
         Assert.DoesNotContain("external: Send_Achievement 1", first);
+        Assert.Contains("external: Send_Achievement 5", first);    // 300 perfect goals
+        Assert.Contains("external: Send_Achievement 6", first);    // a combo of 10
         Assert.Contains("external: Send_Achievement 10", first);
         Game.Run("tap Retry", "wait 3", "drag 400 300 505 405", "wait 1");   // a new round; its tutorial dismissed
-        string[] second = Lines(RoundToGameover());
+        string[] second = Lines(RoundToGameover(1));
         Assert.Contains("external: Send_Achievement 1", second);
         Assert.Contains("external: Send_Achievement 10", second);
         Assert.Equal(1, PlayerPrefs.GetInt("Acheivement1"));
     }
 
-    // One goal, then the last ball missed and the revive declined; returns what the Gameover screen sent.
-    static string RoundToGameover()
+    // Goals in a row, then the last ball missed and the revive declined; returns what the Gameover screen sent.
+    static string RoundToGameover(int goals)
     {
-        Goal();
+        for (int i = 0; i < goals; i++) Goal();
         Data._BallsRemaining = 1;
         Miss();
         Assert.True(Open(Gui._PopupScreenManager, "Revive"));
