@@ -374,13 +374,14 @@ public class GameModeHandler : MonoBehaviour
 			break;
 		case (eBallFeatures.ComboShot):
 			// Ball 4 absorbs one miss before the combo resets. The second miss resets it and
-			// starts counting again.
+			// starts counting again from none.
 			if (mDataHandler.BallNumber == 4 && mDataHandler._iComboRef > 0) {
 				if (miComboFailcount >= 1) {
 					ResetCombos ();
 					miComboFailcount = 0;
+				} else {
+					miComboFailcount++;
 				}
-				miComboFailcount++;
 			} else {
 				ResetCombos ();
 			}
@@ -574,16 +575,15 @@ public class GameModeHandler : MonoBehaviour
 				// The score scales with combo. For example, 4 combos at 100 per goal gives 400.
 				miBasketScore = mDataHandler._iScoreForEachGoal * mDataHandler._iComboRef;
 				AddCoinsForGoal (1, 5);
-				// This overrides the 10 s combo reward set above, so the timed mode adds 5 or 3
-				// here.
-				mfLeftTimetoAdd = 5;
+				// Adds to the 10 s combo reward set above, so the timed mode adds 5 or 3 on top.
+				mfLeftTimetoAdd += 5;
 				AcheivementsManager.instance._iPerfectGoals += 1;
 			} else {
 				GUIHandler._sinstance._TeGoalTExt.text = GamePlayScript._sInstance._NormalText[UnityEngine.Random.Range (0, GamePlayScript._sInstance._NormalText.Count)];
 				mitotalScorevalue = (int)mDataHandler._CurrentScore;
 				miBasketScore = mDataHandler._iGoalForFumbleShot * mDataHandler._iComboRef;
 				AddCoinsForGoal (1, 3);
-				mfLeftTimetoAdd = 3;
+				mfLeftTimetoAdd += 3;
 			}
 		} else {
 			if (_bIsPerfectGoal) {
@@ -640,7 +640,7 @@ public class GameModeHandler : MonoBehaviour
 			GamePlayScript._sInstance._AWCCombos.Animate ();
 		}
 		// Game state 1 is arcade. mitotalBalls is 1 only on a combo reward, otherwise 0.
-		if (BBGameManager._siGameState == 1 && mDataHandler._BallsRemaining != mitotalBalls) {
+		if (BBGameManager._siGameState == 1 && mitotalBalls != 0) {
 			AddBalls (mitotalBalls);
 			GamePlayScript._sInstance._AWCBalls.Animate ();
 		}

@@ -186,6 +186,7 @@ public class RuleTests
     {
         Game.Start();
         Game.StartRound();
+        Data._BallsRemaining = 1;
         for (int i = 0; i < 3; i++) Goal();
         Until(() => Open(Gui._PopupScreenManager, "Bonus_Popup"));
         Assert.Equal(1, Data._BonusText);
@@ -194,30 +195,34 @@ public class RuleTests
         Assert.Equal(3, Data._GoalsMadeText);
         Goal();
         EngineLoop.Run(2f);
-        Assert.Equal(6, Data._BallsRemaining);
+        Assert.Equal(2, Data._BallsRemaining);   // also with a single ball left
         Goal();
         Assert.Equal(2, Data._BonusText);
         Miss();                                  // missing the free shot ends the combo but costs no ball
         Assert.Equal(0, Data._iComboRef);
-        Assert.Equal(6, Data._BallsRemaining);
+        Assert.Equal(2, Data._BallsRemaining);
         Miss();
-        Assert.Equal(5, Data._BallsRemaining);
+        Assert.Equal(1, Data._BallsRemaining);
     }
 
     [Fact]
-    public void ATimeAttackGoalAddsFiveSecondsOrThreeOffTheRim()
+    public void ATimeAttackGoalAddsFiveSecondsOrThreeOffTheRimAndTheFifthComboTenMore()
     {
         Game.Start();
         Game.StartRound("TimeAttack");
-        foreach (float dx in new[] { 0f, -0.22f })
+        foreach (float dx in new[] { 0f, -0.22f, 0f, 0f, 0f })
         {
             Until(() => BBGameManager.sInstance._eGameState == eGameState.GamePlay);
-            float left = Mode._fRefTime, at = Time.time;
-            Goal(aim: 0f, dx: dx);
-            EngineLoop.Run(2f);
-            // The clock runs on but for the frame the goal landed in.
-            float added = Mode._fRefTime - left + (Time.time - at - EngineLoop.FrameTime);
-            Assert.InRange(added, dx == 0 ? 4.95f : 2.95f, dx == 0 ? 5.05f : 3.05f);
+            Throw(GoalSpot + new Vector3(dx, 0.6f, 0f), Vector3.down * 2f);
+            float added = 0f;   // the time comes at once, in the frame the score starts counting
+            for (int i = 0; i < 150; i++)
+            {
+                float left = Mode._fRefTime;
+                EngineLoop.Step();
+                added = Mathf.Max(added, Mode._fRefTime - left);
+            }
+            float expected = (dx == 0 ? 5f : 3f) + (Data._iComboRef == 5 ? 10f : 0f);
+            Assert.InRange(added, expected - 0.05f, expected + 0.05f);
         }
     }
 
@@ -236,6 +241,10 @@ public class RuleTests
         Assert.Equal(4, Data._BallsRemaining);
         Miss();
         Assert.Equal(0, Data._iComboRef);
+        Goal();                                  // a new combo keeps through one miss again
+        Goal();
+        Miss();
+        Assert.Equal(2, Data._iComboRef);
     }
 
     // ---- coins ----
