@@ -49,10 +49,11 @@ public class BBLevelManager : MonoBehaviour
 
             else if (iCount > 1)
             {
-                // The current spot is excluded. With it in the list there are iCount - 1 others
-                // and the int max is exclusive: e.g. 4 spots give 3 others and index 0..2. An
-                // empty list leaves the position unchanged.
-                _V3CurrentPos = OthesPosList(mListV3ControllerPos, _V3CurrentPos)[Random.Range(0, iCount - 1)];
+                // The current spot is excluded. With it in the list there are iCount - 1 others,
+                // without it (removed after a level) all iCount; the int max is exclusive: e.g. 3
+                // others give index 0..2. An empty list leaves the position unchanged.
+                List<Vector3> tOtherPos = OthesPosList(mListV3ControllerPos, _V3CurrentPos);
+                _V3CurrentPos = tOtherPos[Random.Range(0, tOtherPos.Count)];
             }
             return _V3CurrentPos;
         }

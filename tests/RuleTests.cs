@@ -376,6 +376,15 @@ public class RuleTests
         Assert.Equal(all.Count, seen.Count);
         while (spots.mListV3ControllerPos.Count > 1) { spots.RemoveCurrentPosAfterLevel(); Assert.DoesNotContain(current, spots.mListV3ControllerPos); current = spots.GetPlayerNewPos; }
         Assert.Equal(current, spots.GetPlayerNewPos);
+        seen.Clear();
+        for (int i = 0; i < 30; i++)   // after a level its spot is gone: any spot left may come next
+        {
+            spots.mListV3ControllerPos = new List<Vector3>(all);
+            spots._V3CurrentPos = all[0];
+            spots.RemoveCurrentPosAfterLevel();
+            seen.Add(spots.GetPlayerNewPos);
+        }
+        Assert.Equal(all.Count - 1, seen.Count);
     }
 
     // ---- screen manager ----
