@@ -133,7 +133,7 @@ public class BBSideControlHandler : MonoBehaviour
 
 	public void OnMissShot()
 	{
-		SetPlayerState (ePlayerState.Happy);
+		SetPlayerState (ePlayerState.Sad);
 	}
 	
 	public void OnLevelComplete()

@@ -282,5 +282,8 @@ public class JobTests
         s = Game.Call(() => { spots.Init(); Vector3 used = spots.GetPlayerNewPos; spots.RemoveCurrentPosAfterLevel(); },
             "get BBLevelManager _iCurrentRadius", "get BBLevelManager mListV3ControllerPos");
         Assert.Matches("_iCurrentRadius = 4\\s+\\S+ = \\[(\\{[^}]*\\}, ){2}\\{[^}]*\\}\\]", s);   // 4 spots less the one used
+        BBSideControlHandler side = BBSideControlHandler.sinstance;
+        Game.Call(side.OnMissShot, "wait 0.1");
+        Assert.False(side._isbonusGained);   // a miss plays the sad clip and earns no bonus
     }
 }
