@@ -264,7 +264,6 @@ public static class SideControlScene
         movingCam.AddComponent<Camera>();
         flyThrough._GoCamera = movingCam;
         flyThrough._GoMainCam = mainCamGo;
-        flyThrough._iCameraNumber = 0;
         flyThrough._CamMove = new List<CameraMovingInfo>
         {
             Shot(new Vector3(-12f, 5f, -14f), new Vector3(2f, 5f, -14f), new Vector3(15f, 10f, 0f), new Vector3(15f, 0f, 0f), 2f, 2f),

@@ -18,7 +18,7 @@ public GameObject _GoMainCam;
 public Vector3 _V3TargetPosi;
 public Vector3 _V3TargetRotaion;
 public GameObject _GoHandler;
-public int _iCameraNumber=-1;
+public int _iCameraNumber=0;
 public bool _isChanged=true;
 private bool mbReachRotation;
 private bool mbReachPosition;
@@ -40,8 +40,7 @@ public GameObject _mPlayer;
 	// Use this for initialization
 	void Start () 
 	{
-		// Only seeds the first shot in GameState. With the default -1, ChangeCamData gets a
-		// negative index, passes the Count check, and the list indexer throws.
+		// Only seeds the first shot in GameState, from shot 0 by default.
 		if(BBGameManager._siGameState == (short)BBGameMeunManager.GameCurrentState.GameState)
 		{
 			ChangeCamData(_iCameraNumber);
@@ -108,10 +107,18 @@ public GameObject _mPlayer;
 		case 2:
 			CamMoveRotate();
 			break;
-		case 3:
-			// Index 3 wraps back to shot 0. Any index not listed, such as -1, does nothing here.
-			_iCameraNumber = 0;
-			ChangeCamData(_iCameraNumber);
+		default:
+			// Shots past the third play the same way; an index past the list wraps back to
+			// shot 0. A negative index, such as -1, does nothing here.
+			if(_iCameraNumber >= _CamMove.Count)
+			{
+				_iCameraNumber = 0;
+				ChangeCamData(_iCameraNumber);
+			}
+			else if(_iCameraNumber > 0)
+			{
+				CamMoveRotate();
+			}
 			break;
 		}
 	}
@@ -133,13 +140,13 @@ public GameObject _mPlayer;
 		// No stepping happens in that gap.
 		if(!_isChanged)
 		{
-			// Each rotation axis counts as reached within 0.1 degrees above its target. The
-			// comparison uses raw euler values in the range 0–360.
-			if(_GoCamera.transform.localEulerAngles.x <= _V3TargetRotaion.x+0.1f)
+			// Each rotation axis counts as reached within 0.1 degrees of its target, either way
+			// round, so 359.95 reaches 0.
+			if(Mathf.Abs(Mathf.DeltaAngle(_GoCamera.transform.localEulerAngles.x, _V3TargetRotaion.x)) <= 0.1f)
 			{
-				if(_GoCamera.transform.localEulerAngles.y <= _V3TargetRotaion.y+0.1f)
+				if(Mathf.Abs(Mathf.DeltaAngle(_GoCamera.transform.localEulerAngles.y, _V3TargetRotaion.y)) <= 0.1f)
 				{
-					if(_GoCamera.transform.localEulerAngles.z <= _V3TargetRotaion.z+0.1f)
+					if(Mathf.Abs(Mathf.DeltaAngle(_GoCamera.transform.localEulerAngles.z, _V3TargetRotaion.z)) <= 0.1f)
 					{
 						mbReachRotation = true;
 					}
@@ -156,13 +163,13 @@ public GameObject _mPlayer;
 			}
 			
 			
-			// This check compares world position exactly, while the stepping moves localPosition.
+			// This check compares the local position exactly, as the stepping moves it.
 			// MoveTowards lands exactly on its target once that target is within one step.
-			if(_GoCamera.transform.position.x  ==  _V3TargetPosi.x)
+			if(_GoCamera.transform.localPosition.x  ==  _V3TargetPosi.x)
 			{
-				if(_GoCamera.transform.position.y  ==  _V3TargetPosi.y)
+				if(_GoCamera.transform.localPosition.y  ==  _V3TargetPosi.y)
 				{
-					if(_GoCamera.transform.position.z  ==  _V3TargetPosi.z)
+					if(_GoCamera.transform.localPosition.z  ==  _V3TargetPosi.z)
 					{
 						mbReachPosition = true;
 					}

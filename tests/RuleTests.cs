@@ -126,6 +126,28 @@ public class RuleTests
         Assert.Equal(1, Data._iComboRef);   // GoalMade saw _bIsGoalDone set
     }
 
+    // ---- the menu's camera ----
+
+    [Fact]
+    public void TheMenuFlyThroughPlaysEachShotInTurnTurningEitherWay()
+    {
+        Game.Start();
+        CameraMovement fly = CameraMovement._instance;
+        fly.transform.position = new Vector3(3f, 1f, 2f);                   // its rig away from the origin
+        fly._CamMove[1]._V3StartRotation = new Vector3(8f, 300f, 0f);      // the second shot turns the other way
+        fly._CamMove[1]._V3Endrotation = new Vector3(8f, 340f, 0f);
+        List<int> shots = new List<int>();
+        float turned = 0f;
+        for (int i = 0; i < 1000; i++)
+        {
+            EngineLoop.Step();
+            if (fly._iCameraNumber == 1) turned = fly._GoCamera.transform.localEulerAngles.y;
+            if (shots.Count == 0 || shots[shots.Count - 1] != fly._iCameraNumber) shots.Add(fly._iCameraNumber);
+        }
+        Assert.Equal(new[] { 0, 1, 2, 0 }, shots);
+        Assert.InRange(turned, 339.8f, 340.2f);
+    }
+
     // ---- achievements ----
 
     [Fact]
