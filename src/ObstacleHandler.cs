@@ -100,13 +100,13 @@ public class ObstacleHandler : MonoBehaviour
                         break;
 
                     case geObjectMovementType.LeftRotation:
-                        // Turns 30 degrees per second about world X. RightRotaiton uses the
-                        // opposite axis.
-                        mTrMyTransform.RotateAround(_ObstacleInfo._fDefaultRot, Vector3.right, 30f * Time.deltaTime);
+                        // Turns 30 degrees per second about world X through its default
+                        // position. RightRotaiton uses the opposite axis.
+                        mTrMyTransform.RotateAround(_ObstacleInfo._fDefaultPos, Vector3.right, 30f * Time.deltaTime);
                         break;
 
                     case geObjectMovementType.RightRotaiton:
-                        mTrMyTransform.RotateAround(_ObstacleInfo._fDefaultRot, Vector3.left, 30f * Time.deltaTime);
+                        mTrMyTransform.RotateAround(_ObstacleInfo._fDefaultPos, Vector3.left, 30f * Time.deltaTime);
                         break;
 
                     case geObjectMovementType.Firing:

@@ -248,6 +248,13 @@ public class JobTests
             "drag 500 300 660 380", "wait 2.5", "get ObstacleHandler _ObstacleInfo", "get ObstacleHandler _GoBlockParticle.activeSelf");
         Assert.Contains("\"_IFiringBallsCount\": 2", fired);   // one ball fired after its 2 s delay
         Assert.Contains("_GoBlockParticle.activeSelf = true", fired);   // the throw hit it
+        ObstacleHandler turning = UnityEngine.Object.FindObjectOfType<ObstacleHandler>();
+        turning._ObstacleInfo._eObjectMovementType = geObjectMovementType.LeftRotation;
+        Vector3 at = turning.transform.position;
+        Quaternion facing = turning.transform.rotation;
+        Game.Run("wait 1");
+        Assert.True(Vector3.Distance(at, turning.transform.position) < 0.01f);   // it turns in place
+        Assert.InRange(Quaternion.Angle(facing, turning.transform.rotation), 29f, 31f);
     }
 
     [Fact]   // 19
