@@ -304,7 +304,7 @@ public class DataHandler : MonoBehaviour
 
     void RemoveBalls(List<Transform> pList)
     {
-        for (int i = 0; i < pList.Count; i++)
+        for (int i = pList.Count - 1; i >= 0; i--)
         {
             if (pList[i] == null)
             {
@@ -315,7 +315,7 @@ public class DataHandler : MonoBehaviour
 
     void RemoveNullText(List<GameObject> pList)
     {
-        for (int i = 0; i < pList.Count; i++)
+        for (int i = pList.Count - 1; i >= 0; i--)
         {
             if (pList[i] == null)
             {

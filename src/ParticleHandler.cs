@@ -44,8 +44,11 @@ public class ParticleHandler : MonoBehaviour
 	
 	public void RemoveFireParticle()
 	{
-
-		_GoRingFlame.SetActive(false);
+		// As in AddFireParticle, nothing happens when no flame object is set.
+		if(_GoRingFlame != null)
+		{
+			_GoRingFlame.SetActive(false);
+		}
 
 	}
 }

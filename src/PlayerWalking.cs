@@ -60,7 +60,7 @@ public class PlayerWalking : MonoBehaviour
 		{
 			if( _bReachposition == false )
 			{
-				if( !Mathf.Approximately( _TrCamera.position.x, _V3CamLevelPosition.x ) && !Mathf.Approximately( _TrCamera.position.y, _V3CamLevelPosition.y ) && !Mathf.Approximately( _TrCamera.position.z, _V3CamLevelPosition.z ) )
+				if( !Mathf.Approximately( _TrCamera.position.x, _V3CamLevelPosition.x ) || !Mathf.Approximately( _TrCamera.position.y, _V3CamLevelPosition.y ) || !Mathf.Approximately( _TrCamera.position.z, _V3CamLevelPosition.z ) )
 				{
 					// The camera moves at twice the walking speed and turns at 19 times it: with
 					// _fSpeed 1 that is 2 units and 19 degrees per second.
