@@ -82,8 +82,7 @@ public class AnimationWithCurves_UI : ActionScript {
         }else
         {
             if( mbIsAnimating ) { 
-                // Once StopAnimating has run, mbISAnimationStop is never cleared here, so later
-                // Animate calls do not move anything.
+                // Set by StopAnimating and cleared by the next Animate.
                 if( mbISAnimationStop )
                     return;
                    mfValue     += Time.deltaTime   * AnimationStateController._TimeScale;
@@ -182,6 +181,7 @@ public class AnimationWithCurves_UI : ActionScript {
         }  
         mfValue = 0f;
         mbIsAnimating = true;
+        mbISAnimationStop = false;
     }
 
     public override void StopAnimating() {
