@@ -509,19 +509,19 @@ public class BBSideControlHandler : MonoBehaviour
 			InitialBallVelocity ();
 
 			// Drags that end within 40 pixels of an edge light the matching cancel image.
-			if (Input.mousePosition.y <= 40 || Input.acceleration.y <= 40)
+			if (Input.mousePosition.y <= 40)
 			{
 				GamePlayScript._sInstance._ImgCancelDown.enabled = true;
 			}
-			if (Input.mousePosition.y >= Screen.height-40 || Input.acceleration.y >= Screen.height-40)
+			if (Input.mousePosition.y >= Screen.height-40)
 			{
 				GamePlayScript._sInstance._ImgCancelTop.enabled = true;
 			}
-			if (Input.mousePosition.x <= 40 || Input.acceleration.x <= 40)
+			if (Input.mousePosition.x <= 40)
 			{
 				GamePlayScript._sInstance._ImgCancelRight.enabled = true;
 			}
-			if (Input.mousePosition.x >= Screen.width-40 || Input.acceleration.x >= Screen.width-40)
+			if (Input.mousePosition.x >= Screen.width-40)
 			{
 				GamePlayScript._sInstance._ImgCancelLeft.enabled = true;
 			}

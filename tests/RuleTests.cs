@@ -126,6 +126,26 @@ public class RuleTests
         Assert.Equal(1, Data._iComboRef);   // GoalMade saw _bIsGoalDone set
     }
 
+    [Fact]
+    public void ADragPulledToAnEdgeIsCancelledAndLightsThatEdgeEachTime()
+    {
+        Game.Start();
+        Game.StartRound();
+        GamePlayScript play = GamePlayScript._sInstance;
+        for (int i = 0; i < 2; i++)
+        {
+            Game.Run("drag 500 300 640 700");
+            Assert.True(play._ImgCancelTop.enabled);
+            Assert.False(play._ImgCancelDown.enabled);
+            Assert.False(play._ImgCancelRight.enabled);
+            Vector3 scale = play._GoCancelIMG.transform.localScale;
+            EngineLoop.Run(0.2f);
+            Assert.NotEqual(scale, play._GoCancelIMG.transform.localScale);   // its pulse plays each time
+            EngineLoop.Run(1f);
+        }
+        Assert.Equal(5, Data._BallsRemaining);
+    }
+
     // ---- the menu's camera ----
 
     [Fact]
