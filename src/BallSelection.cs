@@ -315,7 +315,7 @@ public class BallSelection : GuiItemsManagerExtended
 				{
 					EnableWatch(true);
 					_BBuyButton.interactable = true;
-					_TeBuyTextChange.text = "100 Coins";
+					_TeBuyTextChange.text = _BallInfo[_iPlayerIndex]._RequiredCoins + " Coins";
 					_TeBallValue.text = "Get  "+_BallInfo[_iPlayerIndex]._UsageDetails+"   Use  ";
 				}
 			}

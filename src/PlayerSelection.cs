@@ -407,8 +407,8 @@ private void PlayerBuyDetails()
 			_BuWatchVideo.interactable = true;
 			_VideoSymbl.enabled = true;
 			_BBuyButton.interactable = true;
-			// This label is fixed text, separate from the _RequiredCoins value checked on Buy.
-			_TeBuyTextChange.text = "100 Coins";
+			// The price shown is the _RequiredCoins value checked on Buy.
+			_TeBuyTextChange.text = _PlayerInfo[_iPlayerIndex]._RequiredCoins + " Coins";
 			_TeCost.text = "Get  " +(_PlayerInfo[_iPlayerIndex]._UsageDetails)  +"   Use  ";
 		}
 	}

@@ -319,8 +319,10 @@ public class RuleTests
     public void BuyingWithTooFewCoinsSendsToTheStoreAndBuysNothing(eEXTERNAL_Build_Type build, string shop, string screen)
     {
         Game.Start(build: build, coins: 99);
-        Game.Run("wait 1", "tap Store", "wait 1", "tap " + shop, "wait 1", "slide Scrollbar 0.25");
-        Assert.Contains("100 Coins", Game.Run("show"));
+        Game.Run("wait 1", "tap Store", "wait 1", "tap " + shop, "wait 1");
+        if (shop == "Balls") UnityEngine.Object.FindObjectOfType<BallSelection>()._BallInfo[1]._RequiredCoins = 120;
+        else UnityEngine.Object.FindObjectOfType<PlayerSelection>()._PlayerInfo[1]._RequiredCoins = 120;
+        Assert.Contains("120 Coins", Game.Run("slide Scrollbar 0.25", "show"));   // the item's own price
         Game.Run("tap Buy", "wait 0.5");
         Assert.Equal(99, Data._TotalCoins);
         Assert.Equal(0, PlayerPrefs.GetInt(shop == "Balls" ? "Ball1" : "Player1"));
