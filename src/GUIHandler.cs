@@ -369,13 +369,17 @@ public class GUIHandler : MonoBehaviour
         {
             TextMoveing(mCurrentPosi, mtargetposi, pSpeed, pTotalCoinsValue, pCurrentCoins, pTextToAnimate, pCoinsAddWithin);
         }
-        else if (!_isReachedTarget)
+        else if (!_isReachedTarget && !mIsOneStateExecuting)
         {
+            // Waits, as TextMoveing does, until no earlier run is still counting, then holds the
+            // next ones back until this count ends.
+            mIsOneStateExecuting = true;
             miCurrentCost = miCurrentCoins = pCurrentCoins;
             mitotalCost = mitotalCoins = pTotalCoinsValue;
             // The coin object is gone, so skip the flight and only count up. This uses the step
             // count stored by the last run, not pCoinsAddWithin.
             micostToAdd = (mitotalCost - miCurrentCost) / mCoinsAddWithin;
+            miAddedCost = 0;
             miNoOfTimesAdded = 0;
             StartCoroutine("WaitForCoinsUpdate", 0.01f);
         }

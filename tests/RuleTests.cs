@@ -62,13 +62,19 @@ public class RuleTests
         Game.Run("wait 1", "tap Claim", "wait 1");
         FreeCoinsScript free = FreeCoinsScript.instance;
         Gui.TextMoveing(free._TextBuy.rectTransform, free._TeTotalCoins.rectTransform, 12, 1000, 975, free._CoinsText, 4);
+        // Two more awards while the first is on its way: each waits its turn; the second, its coin gone
+        // by then, only counts, and the third waits for that count too.
+        RectTransform gone = (RectTransform)new GameObject("Coin", typeof(RectTransform)).transform;
+        Gui.TextMoveing(gone, free._TeTotalCoins.rectTransform, 12, 1100, 1000, free._CoinsText, 4);
+        UnityEngine.Object.Destroy(gone.gameObject);
+        Gui.TextMoveing((RectTransform)new GameObject("Coin", typeof(RectTransform)).transform, free._TeTotalCoins.rectTransform, 12, 1140, 1100, free._CoinsText, 4);
         List<int> steps = new List<int>();
-        for (int i = 0, last = 975; i < 100; i++, last = Data._TotalCoins)
+        for (int i = 0, last = 975; i < 300; i++, last = Data._TotalCoins)
         {
             EngineLoop.Step();
             if (Data._TotalCoins != last) steps.Add(Data._TotalCoins - last);
         }
-        Assert.Equal(new[] { 6, 6, 6, 7 }, steps);
+        Assert.Equal(new[] { 6, 6, 6, 7, 25, 25, 25, 25, 10, 10, 10, 10 }, steps);
     }
 
     [Fact]
