@@ -24,18 +24,19 @@ public class GuiItemsManagerExtended : GUIItemsManager
 	{
   		tManager = null;
 		// If several managers share the name, the last match wins. If none matches, tManager stays
-		// null.
+		// null and the next screen loads at once.
 		foreach (GuiItemsManagerExtended itManager in mScreenmanager.GetCurrentManagers) {
 			if (itManager.name == CurrentScreen) {
 				tManager = (GuiItemsManagerExtended)itManager;
 			}
 		}
-  		if (mAnimationBasic) {
+  		if (mAnimationBasic && tManager != null) {
 			CreateCustomExit (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
 		} else {
 			if (tManager != null) {
+				GuiItemsManagerExtended tExiting = tManager;
 				tManager.BeginExit (() => {
-					cOnExitCallBack (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
+					cOnExitCallBack (tExiting, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
 				});
 			} else {
 				COnCallBack (NextScreen, mScreenmanager);
@@ -58,12 +59,13 @@ public class GuiItemsManagerExtended : GUIItemsManager
 				tManager = (GuiItemsManagerExtended)itManager;
 			}
 		}
-		if (mAnimationBasic) {
+		if (mAnimationBasic && tManager != null) {
 			CreateCustomExit (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
 		} else {
 			if (tManager != null) {
+				GuiItemsManagerExtended tExiting = tManager;
 				tManager.BeginExit (() => {
-					cOnExitCallBack (tManager, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
+					cOnExitCallBack (tExiting, NextScreen, mScreenmanager, AdIndexToShow, IndexToAd);
 				});
 			} else {
 				COnCallBack (NextScreen, mScreenmanager);
@@ -75,9 +77,8 @@ public class GuiItemsManagerExtended : GUIItemsManager
 	private void cOnExitCallBack (GUIItemsManager ptManager, string pNextScreen, ScreenManager pcurScreenManager,
 	                              int pAdIndexToShow, int pIndexToAd)
 	{
-		// Uses the tManager field rather than ptManager, so the field must still point to the
-		// exiting screen.
-		tManager._ScreenManager.RemoveGUIItemManager (tManager.name);
+		// Uses the screen passed in, as a later removal may have moved the tManager field.
+		ptManager._ScreenManager.RemoveGUIItemManager (ptManager.name);
 		AdIndexToShow = pAdIndexToShow;
 		indexToAdDelay = pIndexToAd;
 		NextScreenToDelay = pNextScreen;

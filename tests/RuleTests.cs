@@ -458,5 +458,8 @@ public class RuleTests
         }
         Assert.Equal(new[] { 0.8f, 0.6f, 0.4f, 0.2f }, alphas);
         Until(() => Open(sub, "ShopPage"));
+        // With no such screen open, a fading removal loads the next screen at once.
+        ((GuiItemsManagerExtended)sub.GetGUIItemManagerWithName("ShopPage")).RemoveGUIItemManager("NoSuchScreen", "CreditsPage", Gui._PopupScreenManager);
+        Assert.True(Open(Gui._PopupScreenManager, "CreditsPage"));
     }
 }
