@@ -26,8 +26,9 @@ public class WaitForBonus : MonoBehaviour
 	
 	void Start()
 	{
-		Init();
+		// Init may stop the timer again: on a first launch it delivers the gift at once.
 		_TimerActive = true;
+		Init();
 	}
 	
 	

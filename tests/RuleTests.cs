@@ -81,10 +81,13 @@ public class RuleTests
     public void BonusWaitCountsDownSavesWhatIsLeftAndCompletesOnce()
     {
         Game.Start();
-        Game.Run("wait 1", "tap Claim", "wait 1", "tap CollectCoins");
         WaitForBonus wait = BonusTimer._instance.mWaitForBonus;
         int completed = 0;
         wait._WaitCompleteCallBack += () => completed++;
+        Game.Run("wait 1");
+        Assert.Equal(1, completed);              // a first launch finds the gift ready, once
+        Game.Run("tap Claim", "wait 1", "tap CollectCoins");
+        completed = 0;
         Time.timeScale = 60f;   // a minute of the hour a second
         EngineLoop.Run(30f);
         Assert.InRange(PlayerPrefs.GetInt("TimeRemaining"), 1790, 1800);
