@@ -84,18 +84,21 @@ public class MoveAroundUI : ActionScript {
                 OnOneCycleComplete();
             }
         }else {
-            // Without loop or ping-pong, the coroutine stops after reaching the second point.
-            OnOneCycleComplete();
-            StopAnimating(); 
+            // Without loop or ping-pong, the coroutine stops after reaching the last point.
+            if( mICount >=  _TargetPoints.Length ) {
+                mICount = _TargetPoints.Length - 1;
+                OnOneCycleComplete();
+                StopAnimating(); 
+            }
         }
         
         if( _LookAtTarget ) {
             Vector3 dir = mV3_TargetPostions[ mICount ] - mTOwnTransform.localPosition;
             transform.right = dir;
         }
-        // This uses the world position while the targets are local positions; a distance of zero
-        // gives infinity.
-        mfMultiplier = 1f/Vector3.Distance(mV3_TargetPostions[ mICount ] ,mTOwnTransform.position ) ;
+        // Local positions, as the targets are. A zero length (a target equal to the position) is
+        // never used: the next frame moves straight on to the following target.
+        mfMultiplier = 1f/Vector3.Distance(mV3_TargetPostions[ mICount ] ,mTOwnTransform.localPosition ) ;
     }
     void OnOneCycleComplete() {
     }

@@ -465,4 +465,21 @@ public class RuleTests
         ((GuiItemsManagerExtended)sub.GetGUIItemManagerWithName("ShopPage")).RemoveGUIItemManager("NoSuchScreen", "CreditsPage", Gui._PopupScreenManager);
         Assert.True(Open(Gui._PopupScreenManager, "CreditsPage"));
     }
+
+    [Fact]
+    public void AMoverWithoutLoopGoesToItsLastPointAtItsCurveSpeedAndStops()
+    {
+        Game.Start();
+        Game.Run("wait 1");
+        MoveAroundUI move = UnityEngine.Object.FindObjectOfType<MoveAroundUI>();
+        move.transform.parent.position = new Vector3(100f, 0f, 0f);   // its screen away from the origin
+        move._Loop = false;
+        move._SpeedCurve = new AnimationCurve(new Keyframe(0f, 0.5f), new Keyframe(1f, 20f));   // faster along each leg
+        move.Animate();
+        Vector3 last = move._TargetPoints[1].transform.localPosition;
+        EngineLoop.Run(0.3f);
+        Assert.Equal(last, move.transform.localPosition);
+        EngineLoop.Run(2f);
+        Assert.Equal(last, move.transform.localPosition);
+    }
 }
