@@ -54,8 +54,8 @@ public class Fadeinfadeout : MonoBehaviour
 	{
 		if (_IsTimeDependent)
 		{
-			// A new coroutine starts every frame. Each one waits for the next fixed update and
-			// then applies one time-scaled step.
+			// A new coroutine starts every frame. Each one waits for the next frame and then
+			// applies one time-scaled step, so one step lands per frame.
 			StartCoroutine(AnimateTexture());
 			if (alpha >= _MaxFade)
 			{
@@ -74,7 +74,7 @@ public class Fadeinfadeout : MonoBehaviour
 
 	IEnumerator AnimateTexture()
 	{
-		yield return new WaitForFixedUpdate();
+		yield return null;
 		alpha += fadeDir * _FadeSpeed * Time.deltaTime;
 		// Clamped to 0..1, so a _MaxFade or _MinFade outside that range is never reached.
 		alpha = Mathf.Clamp01(alpha);

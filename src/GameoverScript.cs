@@ -73,12 +73,12 @@ public class GameoverScript : GuiItemsManagerExtended
 
 	/// <summary>
 	/// Runs only after the entry animation finishes, so the bar fill and bonus coins start on a
-	/// fully shown screen. A score equal to the stored arcade best also counts as a new high score
-	/// here.
+	/// fully shown screen. A score equal to the stored best of its mode also counts as a new high
+	/// score here.
 	/// </summary>
 	public void OnEntryAnimationCompleted()
     {
-		if (mDataHandler._CurrentScore >= mDataHandler._BestScoreArcade) {
+		if (mDataHandler._CurrentScore >= (BBGameManager._siGameState == 1 ? mDataHandler._BestScoreArcade : mDataHandler._BestScoreTimeAttack)) {
 			_GoHighScoreParticle.SetActive(true);
 		}
 		
