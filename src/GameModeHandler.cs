@@ -703,10 +703,10 @@ public class GameModeHandler : MonoBehaviour
 			mtemp = miBasketScore;
 		}
   		if (BBGameManager._siGameState == 1) {
-			ShowScore (miBonusScore, (int)mtemp,
+			ShowScore (miBonusScore, mtemp,
 			           mDataHandler._iComboRef, miBallsAdded, mtext, mCoins);
 		} else {
-			ShowScore (miBonusScore, (int)mtemp,
+			ShowScore (miBonusScore, mtemp,
 			           mDataHandler._iComboRef, mfLeftTimetoAdd, mtext, mCoins);
 		}
 	}

@@ -27,7 +27,7 @@ public class GuiItemsManagerExtended : GUIItemsManager
 		// null and the next screen loads at once.
 		foreach (GuiItemsManagerExtended itManager in mScreenmanager.GetCurrentManagers) {
 			if (itManager.name == CurrentScreen) {
-				tManager = (GuiItemsManagerExtended)itManager;
+				tManager = itManager;
 			}
 		}
   		if (mAnimationBasic && tManager != null) {
@@ -56,7 +56,7 @@ public class GuiItemsManagerExtended : GUIItemsManager
 		tManager = null;
 		foreach (GuiItemsManagerExtended itManager in mCurrentScreenManager.GetCurrentManagers) {
 			if (itManager.name == CurrentScreen) {
-				tManager = (GuiItemsManagerExtended)itManager;
+				tManager = itManager;
 			}
 		}
 		if (mAnimationBasic && tManager != null) {

@@ -225,7 +225,7 @@ public class LevelEditor : MonoBehaviour
 
         foreach (ObstacleInfo _ol in GetLevelWithIndex(pLevelNo)._liObstacleInfo)
         {
-            GameObject _go = Instantiate(_GoObstaclePrefab) as GameObject;
+            GameObject _go = Instantiate(_GoObstaclePrefab);
 
             // Uses the prefab's name, so clones lack Unity's "(Clone)" suffix.
             _go.name = _GoObstaclePrefab.name;

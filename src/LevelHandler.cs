@@ -43,7 +43,7 @@ public class LevelHandler : MonoBehaviour {
 		}
 		// The index is shared across all difficulty lists, so switching lists carries the position
 		// over.
-		_GoLevelLoaded = Instantiate(pList[currentLodedLevel]) as GameObject;
+		_GoLevelLoaded = Instantiate(pList[currentLodedLevel]);
 		currentLodedLevel++;
 	}
 	
@@ -78,7 +78,7 @@ public class LevelHandler : MonoBehaviour {
 			Destroy (_GoLevelLoaded);
 		}
 		
-		_GoLevelLoaded = Instantiate (_GoFirstLevels) as GameObject;
+		_GoLevelLoaded = Instantiate (_GoFirstLevels);
 		Instantiate (BBGameManager.sInstance._TutorialPage);
 	}
 	

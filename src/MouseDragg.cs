@@ -26,7 +26,7 @@ public class MouseDragg : MonoBehaviour
                 Destroy(mSwipeObjRef);
             }
 
-            mSwipeObjRef = Instantiate(_SwipeParticle) as GameObject;
+            mSwipeObjRef = Instantiate(_SwipeParticle);
             mSwipeObjRef.transform.position = mV3TouchPositionInWorld;
         }
         else if (Input.GetMouseButton(0))

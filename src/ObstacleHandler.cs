@@ -122,7 +122,7 @@ public class ObstacleHandler : MonoBehaviour
 
                                     mftime = _ObstacleInfo._FlTimeDelayToFire;
 
-                                    GameObject _GoBall = Instantiate(BBGameManager.sInstance._GoBallFiring, mTrMyTransform.position, Quaternion.identity) as GameObject;
+                                    GameObject _GoBall = Instantiate(BBGameManager.sInstance._GoBallFiring, mTrMyTransform.position, Quaternion.identity);
 
                                     _GoBall.GetComponent<Rigidbody>().useGravity = true;
                                     _GoBall.GetComponent<Rigidbody>().isKinematic = false;

@@ -27,7 +27,7 @@ public class ScreenManager : MonoBehaviour {
         if( GetGUIItemManagerWithName( pName ) == null )  {
             GameObject tPrefab = GetGUIItemManagerPrefab( pName );
             if( tPrefab != null ) {
-                GameObject tItemsManager      = Instantiate(tPrefab) as GameObject;
+                GameObject tItemsManager      = Instantiate(tPrefab);
                 // The clone gets the prefab's name, not the "(Clone)" name, so later lookups by
                 // screen name find it.
                 tItemsManager.name            = tPrefab.name;
