@@ -530,8 +530,7 @@ public class GameModeHandler : MonoBehaviour
 	{
 		// The helper object is created lazily and reused by later calls.
 		if (mFillingObjRef == null) {
-			GameObject tempobj = new GameObject ();
-			mFillingObjRef = tempobj.AddComponent<FillProgressAmountTo> ();
+			mFillingObjRef = new GameObject ().AddComponent<FillProgressAmountTo> ();
 		}
 		pimage.fillAmount = mValue;
 		if (mValue == 0) {
@@ -545,8 +544,7 @@ public class GameModeHandler : MonoBehaviour
 	public void FillBarAccleration (Image pimage, float pfTargetValue, float pspeed)
 	{
 		if (mFillingObjRef == null) {
-			GameObject tempobj = new GameObject ();
-			mFillingObjRef = tempobj.AddComponent<FillProgressAmountTo> ();
+			mFillingObjRef = new GameObject ().AddComponent<FillProgressAmountTo> ();
 		}
 		mFillingObjRef.CFillProgressAmountTo (pimage, pfTargetValue, pspeed);
 	}

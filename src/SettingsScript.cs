@@ -147,8 +147,7 @@ public class SettingsScript : GuiItemsManagerExtended {
 	}
 	void SetMicButtonStatus()
 	{
-		bool status = ExternalInterfaceHandler.Instance.IsMicOn;
-		if(status)
+		if(ExternalInterfaceHandler.Instance.IsMicOn)
 		{
 			_OptOutoff.gameObject.SetActive(true);
 			_OptOutOn.gameObject.SetActive(false);

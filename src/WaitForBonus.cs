@@ -43,8 +43,7 @@ public class WaitForBonus : MonoBehaviour
 		// seconds away leaves 3000.
 		if(PlayerPrefs.HasKey("TimeBefore"))
 		{
-			string stTimeBefore 			= PlayerPrefs.GetString("TimeBefore");
-			long 	_TimeBefore			= long.Parse(stTimeBefore);
+			long 	_TimeBefore			= long.Parse(PlayerPrefs.GetString("TimeBefore"));
 			tTimeNow 						= System.DateTime.Now.Ticks;
 			long diffTime 					= tTimeNow - _TimeBefore ;
 			long tDiff 					= (((int)(diffTime / System.TimeSpan.TicksPerSecond)));
