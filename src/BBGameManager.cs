@@ -131,7 +131,7 @@ public class BBGameManager : MonoBehaviour
 
         // FREE means first launch or a return to the menu, which removes the splash and shows the
         // menu. Any other state restores shadows and goes straight into the chosen mode.
-        if (_siGameState == 0)
+        if (_siGameState == (int)GAME_STATE.FREE)
         {
             SplashObj = GameObject.Find("SplashCanvas");
 

@@ -644,8 +644,8 @@ public class BBSideControlHandler : MonoBehaviour
 	Vector3 mV3mouseDownPosition = Vector3.zero;
 	Vector3 mv3DeltaTouch = new Vector3(0, 0, 0);
 	Vector3 mV3CalculatedVelocity = new Vector3(0, 0, 0);
-	Vector3 mV3Right = new Vector3(1, 0, 0); 
-	Vector3 mV3Left = new Vector3(-1, 0, 0);
+	Vector3 mV3Right = Vector3.right;
+	Vector3 mV3Left = Vector3.left;
 	
 	public GameObject _GoThrowedBall;
 	

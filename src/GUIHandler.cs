@@ -19,7 +19,7 @@ public class GUIHandler : MonoBehaviour
     public string _StrBallLoadedFrom;
     public string _StrPlayerLoadedForm;
 
-    public int _iScreenState = 0;
+    public int _iScreenState = (int)eScreenState.None;
 
     public Text _TeScore;
     public Text _TeCombos;

@@ -270,7 +270,7 @@ public class MainMenuScript : GuiItemsManagerExtended
 		
 
 		// Resets the mode; Arcade sets 1 and TimeAttack sets 2 in OnSelectedEvent.
-		BBGameManager._siGameState = 0;
+		BBGameManager._siGameState = (int)GAME_STATE.FREE;
 
 	}
 	void OnDisable () {
@@ -374,7 +374,7 @@ public class MainMenuScript : GuiItemsManagerExtended
 				Stopanimation();
 				LoadTapToPlayScreen("MainMenu_Android", "Coins", GUIHandler._sinstance._SubScreenManager);
 				GUIHandler._sinstance._StrPrevScreenname = "MainMenu_Android";
-				GUIHandler._sinstance._iScreenState = 1;
+				GUIHandler._sinstance._iScreenState = (int)eScreenState.FromMainMenu;
 				break;
 		case "Store":
  				Stopanimation();
