@@ -125,15 +125,15 @@ public class BallSelection : GuiItemsManagerExtended
 	}
 
 	//On Button Pressed
-	public override void OnSelectedEvent ( GUIItem pitemname)
+	public override void OnSelectedEvent ( GUIItem pItem)
 	{
 		if ( mbAnimating )
 			return;
 		if ( _ScreenManager != null )
 		{
-			base.OnSelectedEvent ( pitemname );
+			base.OnSelectedEvent ( pItem );
 			SoundHandler.instance.PlayOneShotClip (ePlayClip.ButtonClick);
-			switch ( pitemname.name)
+			switch ( pItem.name)
 			{
 			case "Buy":
 				mBallStr = "Ball";

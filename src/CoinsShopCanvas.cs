@@ -101,14 +101,14 @@ public class CoinsShopCanvas : GuiItemsManagerExtended {
 	}
 
 	//On Button Pressed
-	public override void OnSelectedEvent ( GUIItem pitemname )
+	public override void OnSelectedEvent ( GUIItem pItem )
 	{
 		if ( mbAnimating )
 			return;
 
 		SoundHandler.instance.PlayOneShotClip (ePlayClip.ButtonClick);
 
-		switch ( pitemname.name)
+		switch ( pItem.name)
 		{
 		
 			case "Back":

@@ -25,7 +25,7 @@ public class CreditsPage: GuiItemsManagerExtended
 		LoadTapToPlayScreen ( "CreditsPage", "MainMenu_Android", GUIHandler._sinstance._MainScreenManager );
 	}
 	//On Button Pressed
-	public override void OnSelectedEvent ( GUIItem pitemname)
+	public override void OnSelectedEvent ( GUIItem pItem)
 	{
 		if ( mbAnimating )
 		{
@@ -33,7 +33,7 @@ public class CreditsPage: GuiItemsManagerExtended
 		}
 
 		SoundHandler.instance.PlayOneShotClip (ePlayClip.ButtonClick);
-		switch ( pitemname.name)
+		switch ( pItem.name)
 		{
 			case "Back":
 				OnBack ();

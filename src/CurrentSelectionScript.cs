@@ -23,15 +23,15 @@ public class CurrentSelectionScript: GuiItemsManagerExtended
 	}
 
 	//On Button Pressed
-	public override void OnSelectedEvent ( GUIItem pitemname)
+	public override void OnSelectedEvent ( GUIItem pItem)
 	{
 		if ( mbAnimating )
 			return;
-		if ( pitemname == null )
+		if ( pItem == null )
 			return;
 
 		SoundHandler.instance.PlayOneShotClip (ePlayClip.ButtonClick);
-		switch ( pitemname.name)
+		switch ( pItem.name)
 		{
 			case "Player_Change":
 				GUIHandler._sinstance._StrPlayerLoadedForm = "CurrentSelection";

@@ -172,13 +172,13 @@ public class DailyRewardsScript : GuiItemsManagerExtended
 		}
     }
 
-	public override void OnSelectedEvent (GUIItem pitemname)
+	public override void OnSelectedEvent (GUIItem pItem)
 	{
 		// Clicks are ignored while the screen is animating.
 		if (mbAnimating)
 			return;
 		SoundHandler.instance.PlayOneShotClip (ePlayClip.ButtonClick);
-		switch (pitemname.name)
+		switch (pItem.name)
 		{
 		case "Close": 
 			OnBack ();

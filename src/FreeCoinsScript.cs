@@ -141,12 +141,12 @@ public class FreeCoinsScript : GuiItemsManagerExtended
 		ClaimButtonState(true);
 	}
 
-	public override void OnSelectedEvent (GUIItem pitemname)
+	public override void OnSelectedEvent (GUIItem pItem)
 	{
 		if (mbAnimating)
 			return;
 		SoundHandler.instance.PlayOneShotClip(ePlayClip.ButtonClick);
-		switch (pitemname.name) {
+		switch (pItem.name) {
 		// Shows +20 moving into the total. OnGiftCollected is then left to restart the bonus
 		// timer.
 		case "CollectCoins":

@@ -73,7 +73,7 @@ public class GamePause : GuiItemsManagerExtended
 
 	#region MENU_BUTTONS_EVENTS
 
-	public override void  OnSelectedEvent (GUIItem pitemname)
+	public override void  OnSelectedEvent (GUIItem pItem)
 	{
 		// Clicks are ignored while the screen animates, so a button cannot act twice during a
 		// transition.
@@ -83,7 +83,7 @@ public class GamePause : GuiItemsManagerExtended
 		
 		SoundHandler.instance.PlayOneShotClip (ePlayClip.ButtonClick);
 		BBGameManager.sInstance._IsPauseButtonsClicked = true;
-		if (pitemname.name == "Mainmenu") {
+		if (pItem.name == "Mainmenu") {
 			CrossPromotionMenu ();
 			// The flag is raised only when it is not NonActivate, so a NonActivate setting stays
 			// as it is.
@@ -94,7 +94,7 @@ public class GamePause : GuiItemsManagerExtended
 			}
 
 		}
-		if (pitemname.name == "Restart") {
+		if (pItem.name == "Restart") {
 			CrossPromotionRetry ();
 			if (ExternalInterfaceHandler.Instance.ExternalBackGroundAds !=
 			    eEXTERNAL_BackGround_FullAds.NonActivate) {
@@ -103,7 +103,7 @@ public class GamePause : GuiItemsManagerExtended
 			}
 			ExternalInterfaceHandler.Instance.SendRequest (eEXTERNAL_REQ_TYPE.GoogleAnalyticsEvent, "GamePlay_OnGameStart_PauseRetry", null);
 		}
-		if (pitemname.name == "Continue") {
+		if (pItem.name == "Continue") {
 			if (mbCrossPromotion) {
 				return;
 			}

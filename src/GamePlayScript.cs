@@ -142,14 +142,14 @@ public class GamePlayScript : GuiItemsManagerExtended
         PauseButtonClicked();
     }
 	
-	public override void OnSelectedEvent(GUIItem pitemname)
+	public override void OnSelectedEvent(GUIItem pItem)
 	{
 		if(mbAnimating)
 		{
 			return;
 		}
 
-		switch(pitemname.name)
+		switch(pItem.name)
         {
             case "Pause":
             {

@@ -419,7 +419,7 @@ public class GameoverScript : GuiItemsManagerExtended
 
 	string mStrButtonName;
 	
-	public override void OnSelectedEvent(GUIItem pitemname)
+	public override void OnSelectedEvent(GUIItem pItem)
     {
 		// Input is ignored while the screen animates, so a tap cannot trigger two screen changes
 		// at once.
@@ -431,9 +431,9 @@ public class GameoverScript : GuiItemsManagerExtended
 		SoundHandler.instance.PlayOneShotClip( ePlayClip.ButtonClick );
 		mGUIHandler._isReachedTarget = false;
 
-		mStrButtonName = pitemname.name;
+		mStrButtonName = pItem.name;
 
-		switch (pitemname.name)
+		switch (pItem.name)
         {
 			case "Coin":
 			{

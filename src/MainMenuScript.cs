@@ -342,7 +342,7 @@ public class MainMenuScript : GuiItemsManagerExtended
 		ClaimButtonState (true);
 	}
 
-	public override void OnSelectedEvent(GUIItem pitemname)
+	public override void OnSelectedEvent(GUIItem pItem)
 	{
 		// Clicks are ignored during menu animations. The click sound plays before the
 		// cross-promotion check.
@@ -356,7 +356,7 @@ public class MainMenuScript : GuiItemsManagerExtended
 			return;
 
 		// Cases match the GUIItem GameObject names, so renaming an object breaks its case.
-		switch (pitemname.name) 
+		switch (pItem.name) 
 		{
 		case "Arcade":
 				Stopanimation();

@@ -128,12 +128,12 @@ private void OnBack()
 	LoadScreen("PlayerShop",GUIHandler._sinstance._StrPlayerLoadedForm,GUIHandler._sinstance._SubScreenManager);	
 }
 
-public override void OnSelectedEvent(GUIItem pitemname)
+public override void OnSelectedEvent(GUIItem pItem)
 {
 	if(mbAnimating)
 		return;
 	SoundHandler.instance.PlayOneShotClip(ePlayClip.ButtonClick);
-      switch(pitemname.name)
+      switch(pItem.name)
     {
 	case "Buy" :	
 	{

@@ -162,11 +162,11 @@ private void OnBack()
 	GUIHandler._sinstance.OnGameOver(this);
 }
 
-public override void OnSelectedEvent(GUIItem pitemname)
+public override void OnSelectedEvent(GUIItem pItem)
 {	if(mbAnimating)
 		return;
 	SoundHandler.instance.PlayOneShotClip(ePlayClip.ButtonClick);
-      switch(pitemname.name)
+      switch(pItem.name)
       {
 		case "Buy":
 		{

@@ -79,7 +79,7 @@ public class SettingsScript : GuiItemsManagerExtended {
 		}
 	}
 	
-	public override void OnSelectedEvent(GUIItem pitemname)
+	public override void OnSelectedEvent(GUIItem pItem)
 	{
 		// Input is ignored while the screen animates in or out.
 		if(mbAnimating)
@@ -88,7 +88,7 @@ public class SettingsScript : GuiItemsManagerExtended {
 		}
 		SoundHandler.instance.PlayOneShotClip(ePlayClip.ButtonClick);
 
-		switch(pitemname.name)
+		switch(pItem.name)
 		{
 		case "Shadow":
 			if(DataHandler._instance.SetShadow ==  1)

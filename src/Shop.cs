@@ -73,7 +73,7 @@ public class Shop : GuiItemsManagerExtended {
 		}
 	}
 	
-	public override void OnSelectedEvent(GUIItem pitemname)
+	public override void OnSelectedEvent(GUIItem pItem)
 	{
 		// The click sound plays even when the press is then ignored.
 		SoundHandler.instance.PlayOneShotClip(ePlayClip.ButtonClick);
@@ -90,14 +90,14 @@ public class Shop : GuiItemsManagerExtended {
 			mbWaitingForAction = true;
 		}
 		StopAnimating();
-		StartCoroutine(WaitTillEndOfFrame(pitemname));
+		StartCoroutine(WaitTillEndOfFrame(pItem));
 	}
 	
-	IEnumerator WaitTillEndOfFrame(GUIItem pitemname)
+	IEnumerator WaitTillEndOfFrame(GUIItem pItem)
 	{
 		// Deferring to end of frame lets the coin animations stop before the screen is swapped.
 		yield return new WaitForEndOfFrame();
-		switch(pitemname.name)
+		switch(pItem.name)
 		{
 		case "Back":
 		{

@@ -31,13 +31,13 @@ public class TapToPlay : GuiItemsManagerExtended {
 		}
 	}
 	
-	public override void OnSelectedEvent(GUIItem pitemname)
+	public override void OnSelectedEvent(GUIItem pItem)
 	{
 		if(mbAnimating)
 		{
 			return;
 		}
-		switch (pitemname.name) 
+		switch (pItem.name) 
 		{
 		case "Tap To Play":
 		{
