@@ -22,7 +22,7 @@ public class CreditsPage: GuiItemsManagerExtended
 
 	void OnBack ()
 	{
-		LoadTapToPlayScreen ( "CreditsPage", "MainMenu_Android", GUIHandler._sinstance._MainScreenManager );
+		ChangeScreen ( "CreditsPage", "MainMenu_Android", GUIHandler._sinstance._MainScreenManager );
 	}
 	//On Button Pressed
 	public override void OnSelectedEvent ( GUIItem pItem)
@@ -41,7 +41,7 @@ public class CreditsPage: GuiItemsManagerExtended
 		}
 	}
 
-	void LoadTapToPlayScreen ( string mRemovingScreen, string mLoadingScreen, ScreenManager mScreenmanager )
+	void ChangeScreen ( string mRemovingScreen, string mLoadingScreen, ScreenManager mScreenmanager )
 	{
 		RemoveGUIItemManager ( mRemovingScreen, mLoadingScreen, mScreenmanager, _ScreenManager);
 	}

@@ -12,7 +12,7 @@ public class CurrentSelectionScript: GuiItemsManagerExtended
     }
     void OnBack ()
 	{
-		LoadTapToPlayScreen ( "CurrentSelection", "MainMenu_Android", GUIHandler._sinstance._MainScreenManager );
+		ChangeScreen ( "CurrentSelection", "MainMenu_Android", GUIHandler._sinstance._MainScreenManager );
 	}
 
 	//Back Button Plugin
@@ -35,14 +35,14 @@ public class CurrentSelectionScript: GuiItemsManagerExtended
 		{
 			case "Player_Change":
 				GUIHandler._sinstance._StrPlayerLoadedForm = "CurrentSelection";
-				LoadTapToPlayScreen ( "CurrentSelection", "PlayerShop", GUIHandler._sinstance._SubScreenManager );
+				ChangeScreen ( "CurrentSelection", "PlayerShop", GUIHandler._sinstance._SubScreenManager );
 				break;
 			case "Ball_Change":
 				GUIHandler._sinstance._StrPlayerLoadedForm = "CurrentSelection";
-				LoadTapToPlayScreen ( "CurrentSelection", "BallsSelection", GUIHandler._sinstance._SubScreenManager );
+				ChangeScreen ( "CurrentSelection", "BallsSelection", GUIHandler._sinstance._SubScreenManager );
 				break;
 			case "Next":
-				LoadTapToPlayScreen ( "CurrentSelection", "TapToPlay", GUIHandler._sinstance._MainScreenManager  );
+				ChangeScreen ( "CurrentSelection", "TapToPlay", GUIHandler._sinstance._MainScreenManager  );
 				ExternalInterfaceHandler.Instance.SendRequest (eEXTERNAL_REQ_TYPE.GoogleAnalyticsEvent, "GamePlay_OnGameStart_Play", null);
 				break;
 			case "Back":
@@ -59,7 +59,7 @@ public class CurrentSelectionScript: GuiItemsManagerExtended
 		GameModeHandler._instance.LoadGameModes ();
 	}
 
-	void LoadTapToPlayScreen ( string mRemovingScreen, string mLoadingScreen, ScreenManager mScreenmanager )
+	void ChangeScreen ( string mRemovingScreen, string mLoadingScreen, ScreenManager mScreenmanager )
 	{
 		RemoveGUIItemManager ( mRemovingScreen, mLoadingScreen, mScreenmanager, _ScreenManager, 0, false );
 	}

@@ -181,10 +181,10 @@ public class FreeCoinsScript : GuiItemsManagerExtended
 	
 	private void OnBack()
 	{
-		LoadTapToPlayScreen("Free Coins","MainMenu_Android",GUIHandler._sinstance._MainScreenManager);
+		ChangeScreen("Free Coins","MainMenu_Android",GUIHandler._sinstance._MainScreenManager);
 	}
 	
-	private void LoadTapToPlayScreen(string mRemovingScreen,string mLoadingScreen,ScreenManager mScreenmanager)
+	private void ChangeScreen(string mRemovingScreen,string mLoadingScreen,ScreenManager mScreenmanager)
 	{
 		RemoveGUIItemManager(mRemovingScreen,mLoadingScreen,mScreenmanager,_ScreenManager,0,true);
 	}

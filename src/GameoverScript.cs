@@ -408,10 +408,10 @@ public class GameoverScript : GuiItemsManagerExtended
 		// Ad index 0 once an ad has been shown; otherwise 1. The same rule applies in
 		// CrossPromotionRetry.
 		if (mISAddAlreadyShown) {
-			LoadTapToPlayScreen("Gameover", "LoadingCanvas",
+			ChangeScreen("Gameover", "LoadingCanvas",
 							GUIHandler._sinstance._MainScreenManager, _ScreenManager, 0, true);
 		} else {
-			LoadTapToPlayScreen("Gameover", "LoadingCanvas",
+			ChangeScreen("Gameover", "LoadingCanvas",
 							GUIHandler._sinstance._MainScreenManager, _ScreenManager, 1, true);
 		}
 		BBGameManager.sInstance.OnGoToMainMenuEvent();
@@ -437,7 +437,7 @@ public class GameoverScript : GuiItemsManagerExtended
         {
 			case "Coin":
 			{
-				LoadTapToPlayScreen("Gameover", "Coins",
+				ChangeScreen("Gameover", "Coins",
 				                    mGUIHandler._SubScreenManager, _ScreenManager,
 				                    0, true);
 				// Clearing the flag makes Start skip the entry and bonus when this screen is
@@ -531,12 +531,12 @@ public class GameoverScript : GuiItemsManagerExtended
 		
 		if(mISAddAlreadyShown)
 		{
-			LoadTapToPlayScreen("Gameover", "LoadingCanvas",
+			ChangeScreen("Gameover", "LoadingCanvas",
 			                    GUIHandler._sinstance._MainScreenManager, _ScreenManager, 0, true);
 		}
 		else
 		{
-			LoadTapToPlayScreen("Gameover", "LoadingCanvas",
+			ChangeScreen("Gameover", "LoadingCanvas",
 			                    GUIHandler._sinstance._MainScreenManager, _ScreenManager, 1, true);
 		}
 		BBGameManager.sInstance.OnGameRestartEvent();
@@ -546,7 +546,7 @@ public class GameoverScript : GuiItemsManagerExtended
 
     #region ScreenManager Functions
 
-	private void LoadTapToPlayScreen(string mRemovingScreen, string mLoadingScreen,
+	private void ChangeScreen(string mRemovingScreen, string mLoadingScreen,
 	                                 ScreenManager mNextScreenmanager, ScreenManager mCurrentScreeMng,
 	                                 int AdIndexToShow, bool misanimate = true)
     {

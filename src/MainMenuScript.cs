@@ -360,25 +360,25 @@ public class MainMenuScript : GuiItemsManagerExtended
 		{
 		case "Arcade":
 				Stopanimation();
-				LoadTapToPlayScreen("MainMenu_Android", "CurrentSelection", GUIHandler._sinstance._SubScreenManager);
+				ChangeScreen("MainMenu_Android", "CurrentSelection", GUIHandler._sinstance._SubScreenManager);
 				BBGameManager._siGameState = 1;
 				break;
 		case "TimeAttack":
 			Stopanimation();
-			LoadTapToPlayScreen("MainMenu_Android", "CurrentSelection", GUIHandler._sinstance._SubScreenManager);
+			ChangeScreen("MainMenu_Android", "CurrentSelection", GUIHandler._sinstance._SubScreenManager);
 			BBGameManager._siGameState = 2;
 
 
 				break;
 		case "Coin":
 				Stopanimation();
-				LoadTapToPlayScreen("MainMenu_Android", "Coins", GUIHandler._sinstance._SubScreenManager);
+				ChangeScreen("MainMenu_Android", "Coins", GUIHandler._sinstance._SubScreenManager);
 				GUIHandler._sinstance._StrPrevScreenname = "MainMenu_Android";
 				GUIHandler._sinstance._iScreenState = (int)eScreenState.FromMainMenu;
 				break;
 		case "Store":
  				Stopanimation();
-				LoadTapToPlayScreen("MainMenu_Android", "ShopPage", GUIHandler._sinstance._SubScreenManager);
+				ChangeScreen("MainMenu_Android", "ShopPage", GUIHandler._sinstance._SubScreenManager);
 				OnDisableUIInteractions();
 				break;
 		case "Settings":
@@ -395,7 +395,7 @@ public class MainMenuScript : GuiItemsManagerExtended
 		case "Claim":
 				
 
-				LoadTapToPlayScreen("MainMenu_Android", "Free Coins", GUIHandler._sinstance._SubScreenManager);
+				ChangeScreen("MainMenu_Android", "Free Coins", GUIHandler._sinstance._SubScreenManager);
 				
 				break;
 			
@@ -414,7 +414,7 @@ public class MainMenuScript : GuiItemsManagerExtended
 				break;
 		case "Credits":
 				Stopanimation();
-				LoadTapToPlayScreen("MainMenu_Android", "CreditsPage", GUIHandler._sinstance._PopupScreenManager);
+				ChangeScreen("MainMenu_Android", "CreditsPage", GUIHandler._sinstance._PopupScreenManager);
 				break;
 			
 		case "RemoveAds":
@@ -442,7 +442,7 @@ public class MainMenuScript : GuiItemsManagerExtended
 	/// <summary>
 	/// Removes mRemovingScreen and loads mLoadingScreen through the given ScreenManager.
 	/// </summary>
-	private void LoadTapToPlayScreen(string mRemovingScreen ,string mLoadingScreen,ScreenManager mScreenmanager)
+	private void ChangeScreen(string mRemovingScreen ,string mLoadingScreen,ScreenManager mScreenmanager)
 	{
 
 		RemoveGUIItemManager ( mRemovingScreen, mLoadingScreen, mScreenmanager, _ScreenManager, 0, true, 0);

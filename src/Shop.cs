@@ -66,7 +66,7 @@ public class Shop : GuiItemsManagerExtended {
 	void OnBack()
 	{
 		StopAnimating();
-		LoadTapToPlayScreen("ShopPage", "MainMenu_Android", mGUIHandler._MainScreenManager,0,true);
+		ChangeScreen("ShopPage", "MainMenu_Android", mGUIHandler._MainScreenManager,0,true);
 		if(MainMenuScript.instance != null)
 		{
 			MainMenuScript.instance.OnEnableUIInteractions();
@@ -107,19 +107,19 @@ public class Shop : GuiItemsManagerExtended {
 		case "Player":
 		{
 			GUIHandler._sinstance._StrPlayerLoadedForm = "ShopPage";
-			LoadTapToPlayScreen("ShopPage", "PlayerShop", mGUIHandler._SubScreenManager,0,false);
+			ChangeScreen("ShopPage", "PlayerShop", mGUIHandler._SubScreenManager,0,false);
 		}
 		break;
 		case "Balls":
 		{
 			GUIHandler._sinstance._StrPlayerLoadedForm = "ShopPage";
-			LoadTapToPlayScreen("ShopPage", "BallsSelection", mGUIHandler._SubScreenManager,0,false);
+			ChangeScreen("ShopPage", "BallsSelection", mGUIHandler._SubScreenManager,0,false);
 		}
 		break;
 
 		case "Coins":
 		{
-			LoadTapToPlayScreen("ShopPage", "Coins", mGUIHandler._SubScreenManager,0,false);
+			ChangeScreen("ShopPage", "Coins", mGUIHandler._SubScreenManager,0,false);
 			mGUIHandler._StrPrevScreenname = "ShopPage";
 			// Screen state 2 is set together with the previous-screen name so the coins page knows
 			// where to return.
@@ -131,7 +131,7 @@ public class Shop : GuiItemsManagerExtended {
 		mbWaitingForAction = false;
 	}
 	
-	void LoadTapToPlayScreen(string mRemovingScreen, string mLoadingScreen, ScreenManager mScreenmanager, int pvalue, bool mbool)
+	void ChangeScreen(string mRemovingScreen, string mLoadingScreen, ScreenManager mScreenmanager, int pvalue, bool mbool)
 	{
 		RemoveGUIItemManager(mRemovingScreen, mLoadingScreen, mScreenmanager, _ScreenManager,pvalue,mbool);
 	}
