@@ -46,7 +46,7 @@ public class DataHandler : MonoBehaviour
     public int _BonusText { get { return miBonus; } set { miBonus = value; GUIHandler._sinstance.UpdateBonusText(); } }
     public float _Timeremains { get { return mfTimeRemains; } set { mfTimeRemains = value; GUIHandler._sinstance.UpdateTimeRemainsText(); } }
     public int _BallsRemaining { get { return miBallsRemaining; } set { miBallsRemaining = value; GUIHandler._sinstance.UpdateBallsRemainingText(); } }
-    public float _CurrentScore { get { return miCurrentScore; } set { miCurrentScore = value; GUIHandler._sinstance.UpdateCurrentScoreText(); } }
+    public float _CurrentScore { get { return mfCurrentScore; } set { mfCurrentScore = value; GUIHandler._sinstance.UpdateCurrentScoreText(); } }
     public int _CurrentCombos { get { return miCurrentCombos; } set { miCurrentCombos = value; GUIHandler._sinstance.UpdateCurrentCombosText(); } }
     public int _iReviveCoins = 100;
     public int _iMacRevive = 100;
@@ -90,7 +90,7 @@ public class DataHandler : MonoBehaviour
     int miBallsFired, miGoalsMade, miWastage, miTotalCombos, miBonus;
     float mfTimeRemains;
     int miBallsRemaining;
-    float miCurrentScore;
+    float mfCurrentScore;
     int miCurrentCombos;
 
     public int _iBasketGoals = 0;

@@ -226,7 +226,7 @@ public class GUIHandler : MonoBehaviour
     /// Negative values show as "0". Everything else gets a leading space, and Abs has no effect by
     /// then.
     /// </summary>
-    void UpdateText(List<Text> mList, float pint)
+    void UpdateText(List<Text> mList, float pfValue)
     {
 
         foreach (Text item in mList)
@@ -234,10 +234,10 @@ public class GUIHandler : MonoBehaviour
             if (item != null)
             {
 
-                if (pint < 0)
+                if (pfValue < 0)
                     item.text = "0";
                 else
-                    item.text = " " + Mathf.Abs(pint);
+                    item.text = " " + Mathf.Abs(pfValue);
             }
         }
     }

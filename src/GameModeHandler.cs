@@ -48,7 +48,7 @@ public class GameModeHandler : MonoBehaviour
 	private int miBonusScore;
 	private int miQuickShotScore;
 	private int miquickShots;
-	private float miFirstBallSelected = 0;
+	private float mfSecondBallBonus = 0;
 	public bool _BInputCancelation = false;
 	private FillProgressAmountTo mFillingObjRef;
 	private int miBonus;
@@ -391,14 +391,14 @@ public class GameModeHandler : MonoBehaviour
 
 	private void ForSecondBall ()
 	{
-		miFirstBallSelected = 0;
+		mfSecondBallBonus = 0;
   		if (DataHandler._instance.BallNumber == 1) {
 			if (mitotalScorevalue > 0) {
 				// Integer division happens before the percentage. For example, 250 becomes 2 and
 				// then 2*20 = 40, and any total under 100 gives 0.
-				miFirstBallSelected = ((miBasketScore + miBonusScore) / 100) * _iScoreIncreasePercentage;
+				mfSecondBallBonus = ((miBasketScore + miBonusScore) / 100) * _iScoreIncreasePercentage;
 			}
-			miFirstBallSelected = (int)miFirstBallSelected;
+			mfSecondBallBonus = (int)mfSecondBallBonus;
 		}
 	}
 
@@ -678,10 +678,10 @@ public class GameModeHandler : MonoBehaviour
 		} else {
 			BasedOnBallSelection (eBallFeatures.ScoreIncrease);
 			// The ball-1 bonus is added only after the count-up has finished.
-			mDataHandler._CurrentScore += miFirstBallSelected;
+			mDataHandler._CurrentScore += mfSecondBallBonus;
 			miBasketScore = 0;
 			miBonusScore = 0;
-			miFirstBallSelected = 0;
+			mfSecondBallBonus = 0;
 		}
 	}
 

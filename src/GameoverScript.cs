@@ -292,7 +292,7 @@ public class GameoverScript : GuiItemsManagerExtended
 	 * Description : Depending upon the Score fill bar function, add various number of coins.
 	 * */
 
-	int mfBonusScoreCoins;
+	int miBonusScoreCoins;
     /// <summary>
     /// Tiers by bar value, as fractions of 12000 points: up to 0.0833 (1000 points) gives nothing;
     /// up to 0.3333 (4000) gives 20 coins; up to 0.5833 (7000) gives 40; up to 0.8333 (10000) gives
@@ -308,22 +308,22 @@ public class GameoverScript : GuiItemsManagerExtended
 		{
 			_AwUI20Coins.enabled = true;
 			_AwUI20Coins.Animate();
-			mfBonusScoreCoins = 20;
+			miBonusScoreCoins = 20;
 			_TeScoreBonus2.color = Color.yellow;
 			_TeCoins1.color = Color.yellow;
 			_TeMoveScoreBonus1.rectTransform.position = _TeScoreBonus2.rectTransform.position;
 			// The amount passed is the current total plus the tier bonus, not the bonus alone.
-			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus2, DataHandler._instance._TotalCoins + mfBonusScoreCoins);
+			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus2, DataHandler._instance._TotalCoins + miBonusScoreCoins);
 		}
 		else if (_BonusScoreSlider.value > 0.3333f && _BonusScoreSlider.value <= 0.5833f )
         {
 			_AwUI40Coins.enabled = true;
 			_AwUI40Coins.Animate();
-			mfBonusScoreCoins = 40;
+			miBonusScoreCoins = 40;
 			_TeScoreBonus3.color = Color.yellow;
 			_TeCoins2.color = Color.yellow;
 			_TeMoveScoreBonus1.rectTransform.position = _TeScoreBonus3.rectTransform.position;
-			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus3, DataHandler._instance._TotalCoins + mfBonusScoreCoins);
+			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus3, DataHandler._instance._TotalCoins + miBonusScoreCoins);
 		}
 		else if (_BonusScoreSlider.value > 0.5833f && _BonusScoreSlider.value <= 0.8333f )
 		{
@@ -331,19 +331,19 @@ public class GameoverScript : GuiItemsManagerExtended
 			_AwUI80Coins.Animate();
 			_TeScoreBonus4.color = Color.yellow;
 			_TeCoins3.color = Color.yellow;
-			mfBonusScoreCoins = 80;
+			miBonusScoreCoins = 80;
 			_TeMoveScoreBonus1.rectTransform.position = _TeScoreBonus4.rectTransform.position;
-			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus4, DataHandler._instance._TotalCoins + mfBonusScoreCoins);
+			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus4, DataHandler._instance._TotalCoins + miBonusScoreCoins);
 		}
 		else if (_BonusScoreSlider.value > 0.8333f )
 		{
 			_AwUI200Coins.enabled = true;
 			_AwUI200Coins.Animate();
-			mfBonusScoreCoins = 200;
+			miBonusScoreCoins = 200;
 			_TeScoreBonus5.color = Color.yellow;
 			_TeCoins4.color = Color.yellow;
 			_TeMoveScoreBonus1.rectTransform.position = _TeScoreBonus5.rectTransform.position;
-			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus5, DataHandler._instance._TotalCoins + mfBonusScoreCoins);
+			AddCoins(_TeMoveScoreBonus1, _TeScoreBonus5, DataHandler._instance._TotalCoins + miBonusScoreCoins);
 		}
     }
 	

@@ -170,7 +170,7 @@ public class LevelEditor : MonoBehaviour
             _iCurrentLevel = HelperValue.ARRAY_KEY_ZERO;
         }
     }
-	int mfPrevLevel;
+	int miPrevLevel;
 
     int mLevelNumber;
 
@@ -180,11 +180,11 @@ public class LevelEditor : MonoBehaviour
         // first call). This way each entry plays at most once until the list is reloaded.
         if(!_bisLevelEditMode)
         {
-            _Levels.Remove(_Levels[mfPrevLevel]);
+            _Levels.Remove(_Levels[miPrevLevel]);
 
             miRandomValue = Random.Range(HelperValue.ARRAY_KEY_ZERO, _Levels.Count);
 
-            mfPrevLevel = miRandomValue;
+            miPrevLevel = miRandomValue;
 
             pLevelNo = miRandomValue;            
         }
