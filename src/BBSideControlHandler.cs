@@ -50,7 +50,7 @@ public class BBSideControlHandler : MonoBehaviour
 	Vector3 mV3EndPointScr2World;
 	Vector3 mV3tDistance;
 	Vector3 mv3BallPosOnScreen;
-	Vector3 mv3Temp;	
+	Vector3 mV3TowardGoal;	
 	Vector3 mV3TransparentDots;
 
 	float mfCurrentVelocityMag;
@@ -470,9 +470,9 @@ public class BBSideControlHandler : MonoBehaviour
 					// Works out from the screen x positions whether the player stands left of the
 					// goal, so the drag angle is measured toward the hoop.
 					mbIsplayerPlacedRight = mv3BallPosOnScreen.x < mCamSideCamera.WorldToScreenPoint(ObjectCollection.instance._GoGoalObject.transform.position).x ? true : false;
-					mv3Temp = mbIsplayerPlacedRight ? mV3Right : mV3Left;
-					mfProjectileAngle = Vector3.Angle(mv3Temp, mV3EndPointOnScreen - mV3StartPointOnScreen);
-					Vector3 cross = Vector3.Cross(mv3Temp, (mV3EndPointOnScreen - mV3StartPointOnScreen));
+					mV3TowardGoal = mbIsplayerPlacedRight ? mV3Right : mV3Left;
+					mfProjectileAngle = Vector3.Angle(mV3TowardGoal, mV3EndPointOnScreen - mV3StartPointOnScreen);
+					Vector3 cross = Vector3.Cross(mV3TowardGoal, (mV3EndPointOnScreen - mV3StartPointOnScreen));
 
 					// Vector3.Angle has no sign; the z sign of the cross product, flipped by side,
 					// decides whether the shot tilts up or down.

@@ -11,7 +11,7 @@ public class BallsRotationScript : MonoBehaviour {
 	public Renderer _ReBalls;
 
 	Transform mTransform;
-	Vector3 mVect3 = new Vector3(1,1,1);
+	Vector3 mRotationAxis = new Vector3(1,1,1);
 	Material mMaterial;
 
 	float mshaderwidth;
@@ -39,7 +39,7 @@ public class BallsRotationScript : MonoBehaviour {
 
 	void SetRotating() 
 	{
-		mTransform.Rotate( mVect3, Time.deltaTime * _fSpeedOfRotaiton );
+		mTransform.Rotate( mRotationAxis, Time.deltaTime * _fSpeedOfRotaiton );
 
 		if (mIsFadeOut)
 			FadeIn ();

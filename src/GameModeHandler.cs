@@ -686,7 +686,7 @@ public class GameModeHandler : MonoBehaviour
 	}
 
 	float mfValue;
-	float mScoreToAdd, mScoreAdded, mNoOfTimesAdded, mtemp;
+	float mScoreToAdd, mScoreAdded, mNoOfTimesAdded, mfScorePerGoal;
 	int mCoins;
   
 	/// <summary>
@@ -696,15 +696,15 @@ public class GameModeHandler : MonoBehaviour
 	{
 		if (mDataHandler._iComboRef != 0) {
 			// Shows the per-goal value without the combo multiplier. For example, 400/4 gives 100.
-			mtemp = miBasketScore / mDataHandler._iComboRef;
+			mfScorePerGoal = miBasketScore / mDataHandler._iComboRef;
 		} else {
-			mtemp = miBasketScore;
+			mfScorePerGoal = miBasketScore;
 		}
   		if (BBGameManager._siGameState == 1) {
-			ShowScore (miBonusScore, mtemp,
+			ShowScore (miBonusScore, mfScorePerGoal,
 			           mDataHandler._iComboRef, miBallsAdded, mtext, mCoins);
 		} else {
-			ShowScore (miBonusScore, mtemp,
+			ShowScore (miBonusScore, mfScorePerGoal,
 			           mDataHandler._iComboRef, mfLeftTimetoAdd, mtext, mCoins);
 		}
 	}

@@ -10,8 +10,8 @@ using TorlaDex.CAction;
 public class GuiItemsManagerExtended : GUIItemsManager
 {
 	private GuiItemsManagerExtended tManager;
-	private CActionSet tset1, tset2;
-	private int AdIndexToShow;
+	private CActionSet mFirstDelaySet, mSecondDelaySet;
+	private int adIndexToShowDelay;
 	private string NextScreenToDelay = string.Empty;
 	private ScreenManager curScreenManagerDelay;
 	private int indexToAdDelay = 1;
@@ -79,32 +79,32 @@ public class GuiItemsManagerExtended : GUIItemsManager
 	{
 		// Uses the screen passed in, as a later removal may have moved the tManager field.
 		ptManager._ScreenManager.RemoveGUIItemManager (ptManager.name);
-		AdIndexToShow = pAdIndexToShow;
+		adIndexToShowDelay = pAdIndexToShow;
 		indexToAdDelay = pIndexToAd;
 		NextScreenToDelay = pNextScreen;
 		curScreenManagerDelay = pcurScreenManager;
    		CDelayTime tdelaytime;
 		// Ad index 1 adds 0.1 s and then 0.03 s of delay before the next screen loads.
-		if (AdIndexToShow == 1) {
+		if (adIndexToShowDelay == 1) {
 			tdelaytime = CDelayTime.Delay (0.1f);
 		} else {
 			tdelaytime = CDelayTime.Delay (0);
 		}
 		if (pNextScreen != null) {
-			tset1 = CActionSet.CreateAndRunWithMainAction (tdelaytime, ExecuteAfterDelay, eActionUpdateMode.Update_FPSIndependant);
+			mFirstDelaySet = CActionSet.CreateAndRunWithMainAction (tdelaytime, ExecuteAfterDelay, eActionUpdateMode.Update_FPSIndependant);
 		}
 	}
 
 	private void ExecuteAfterDelay ()
 	{
 		CDelayTime tdelaytime;
-		if (AdIndexToShow == 1) {
+		if (adIndexToShowDelay == 1) {
 			tdelaytime = CDelayTime.Delay (0.03f);
 		} else {
 			tdelaytime = CDelayTime.Delay (0);
 		}
 
-		tset2 = CActionSet.CreateAndRunWithMainAction (tdelaytime, ExecuteSecondDelay, eActionUpdateMode.Update_FPSIndependant);
+		mSecondDelaySet = CActionSet.CreateAndRunWithMainAction (tdelaytime, ExecuteSecondDelay, eActionUpdateMode.Update_FPSIndependant);
 	}
 
 	private void ExecuteSecondDelay ()
@@ -119,11 +119,11 @@ public class GuiItemsManagerExtended : GUIItemsManager
 		curScreenManager.LoadGUIItemManager (NextScreen);
 	}
 
-	CanvasGroup mcg;
-	GUIItemsManager tManager1;
-	string NextScreen1;
-	ScreenManager curScreenManager1;
-	int AdIndexToShow1, IndexOfAd1;
+	CanvasGroup mFadeCanvasGroup;
+	GUIItemsManager mFadeManager;
+	string mFadeNextScreen;
+	ScreenManager mFadeScreenManager;
+	int mFadeAdIndexToShow, mFadeIndexToAd;
 
 	/// <summary>
 	/// State is kept in fields for the coroutine, so a second exit started before the fade ends
@@ -131,12 +131,12 @@ public class GuiItemsManagerExtended : GUIItemsManager
 	/// </summary>
 	void CreateCustomExit (GUIItemsManager tManager, string NextScreen, ScreenManager curScreenManager, int AdIndexToShow, int IndexToAd)
 	{
-		mcg = tManager.GetComponent<CanvasGroup> ();
-		tManager1 = tManager;
-		NextScreen1 = NextScreen;
-		curScreenManager1 = curScreenManager;
-		AdIndexToShow1 = AdIndexToShow;
-		IndexOfAd1 = IndexToAd;
+		mFadeCanvasGroup = tManager.GetComponent<CanvasGroup> ();
+		mFadeManager = tManager;
+		mFadeNextScreen = NextScreen;
+		mFadeScreenManager = curScreenManager;
+		mFadeAdIndexToShow = AdIndexToShow;
+		mFadeIndexToAd = IndexToAd;
 		StartCoroutine ("makeTransparent");
 	}
 
@@ -145,14 +145,14 @@ public class GuiItemsManagerExtended : GUIItemsManager
 		yield return new WaitForEndOfFrame ();
 		// Alpha drops 0.2 per frame, so a fully opaque screen takes about 5 frames before the exit
 		// callback runs.
-		mcg.alpha = mcg.alpha - 0.2f;
-		if (mcg.alpha > 0.05f) {
+		mFadeCanvasGroup.alpha = mFadeCanvasGroup.alpha - 0.2f;
+		if (mFadeCanvasGroup.alpha > 0.05f) {
 			StartCoroutine ("makeTransparent");
 		} else {
-			cOnExitCallBack (tManager1,
-			                 NextScreen1,
-			                 curScreenManager1,
-			                 AdIndexToShow1, IndexOfAd1);
+			cOnExitCallBack (mFadeManager,
+			                 mFadeNextScreen,
+			                 mFadeScreenManager,
+			                 mFadeAdIndexToShow, mFadeIndexToAd);
 		}
 	}
 }

@@ -219,26 +219,26 @@ public class InputHandler : MonoBehaviour
 
 	}
 	/// <summary>
-	/// Angle of (mf1, mf2) from the +X axis in degrees. Example: (0, 1) gives dot 0, acos 0 is 90
+	/// Angle of (pHorizontal, pVertical) from the +X axis in degrees. Example: (0, 1) gives dot 0, acos 0 is 90
 	/// degrees. For (0, 0) the division is 0/0, so the angle text shows NaN, and the magnitude
 	/// check keeps it away from MovePlayer.
 	/// </summary>
-	void GetAngle ( float mf1,float mf2) {
+	void GetAngle ( float pHorizontal,float pVertical) {
 		
-		Vector3 mDirection = new Vector3(mf1, mf2, 0);
+		Vector3 mDirection = new Vector3(pHorizontal, pVertical, 0);
 		
 		//1,0,0 is the right direction
-		Vector3 mb = new Vector3(1, 0, 0);
+		Vector3 mRight = Vector3.right;
 
-		float dot = Vector3.Dot(mDirection , mb); //returns float
+		float dot = Vector3.Dot(mDirection , mRight); //returns float
 
-		dot /= mDirection.magnitude * mb.magnitude;
+		dot /= mDirection.magnitude * mRight.magnitude;
 
 		float mAngle = Mathf.Acos(dot) ;
 		
-		float f1 = mAngle * 180f/Mathf.PI;
+		float mAngleDegrees = mAngle * 180f/Mathf.PI;
 	
-		float mSignedAngle = SignedAngle(f1);
+		float mSignedAngle = SignedAngle(mAngleDegrees);
 		_ControlText.text = mSignedAngle.ToString() + " : " + mDirection.magnitude.ToString();
 	
 		// CanTakeInput allows at most one move per 0.5 s. It is cleared here and set back by

@@ -21,9 +21,9 @@ public class PlayerHandler : MonoBehaviour {
 	private bool mbUpdatePlayerPos = false;
 
 	private Transform mTrMyTransform = null;
-	private string mTempString = null;
-	private string mTempBallString = null;
-	private Vector3 tv3;
+	private string mPlayerKey = null;
+	private string mBallKey = null;
+	private Vector3 mV3ArcPosition;
 	private PlayerHandler()
 	{
 		_sinstance = this;
@@ -119,8 +119,8 @@ public class PlayerHandler : MonoBehaviour {
 			{	
 				if( DataHandler._instance.PlayerNumber != 0 )
 				{
-				mTempString = "Player"+DataHandler._instance.PlayerNumber;
-				PlayerPrefs.SetInt( mTempString,0 );
+				mPlayerKey = "Player"+DataHandler._instance.PlayerNumber;
+				PlayerPrefs.SetInt( mPlayerKey,0 );
 				DataHandler._instance.PlayerNumber = 0;
 				_SelectedPlayerNumber = 0;
 				}
@@ -154,8 +154,8 @@ public class PlayerHandler : MonoBehaviour {
 			{	
 				if( DataHandler._instance.BallNumber != 0 )
 				{
-					mTempBallString = "Ball"+DataHandler._instance.BallNumber;
-					PlayerPrefs.SetInt( mTempBallString,0 );
+					mBallKey = "Ball"+DataHandler._instance.BallNumber;
+					PlayerPrefs.SetInt( mBallKey,0 );
 					DataHandler._instance.BallNumber = 0;
 				}
 			}
@@ -166,15 +166,15 @@ public class PlayerHandler : MonoBehaviour {
 	public void UpdatePlayerInfo( )
 	{
 		_PlayerInfo._iArcRadius = Mathf.Clamp( _PlayerInfo._iArcRadius,_iMinArcRadius,_iMaxArcRadius );
-		tv3 = _TrGoal.position + ( Quaternion.Euler( 0,30 * ( _PlayerInfo._iPosNumber - 1 ),0 ) * _TrGoal.right * _PlayerInfo._iArcRadius );
+		mV3ArcPosition = _TrGoal.position + ( Quaternion.Euler( 0,30 * ( _PlayerInfo._iPosNumber - 1 ),0 ) * _TrGoal.right * _PlayerInfo._iArcRadius );
 		// Covers a call made before Awake cached the transform.
 		if( mTrMyTransform == null )
 		{
 			mTrMyTransform = _sinstance.transform;
 		} 
-		mTrMyTransform.forward = _TrGoal.position - tv3;
-		tv3.y = mTrMyTransform.position.y;
-		mTrMyTransform.position = tv3;
+		mTrMyTransform.forward = _TrGoal.position - mV3ArcPosition;
+		mV3ArcPosition.y = mTrMyTransform.position.y;
+		mTrMyTransform.position = mV3ArcPosition;
 	}
 
 	void Update( ) 

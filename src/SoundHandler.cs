@@ -96,7 +96,7 @@ public class SoundHandler : MonoBehaviour
 	public AudioSource _SoundSource;
 	public AudioSource _AsBallTapSource;
 
-	GameObject Obj;
+	GameObject mFaderObject;
 	CSoundFading mcsoundFading;
 	AudioSource mAudiosource;
 
@@ -269,15 +269,15 @@ public class SoundHandler : MonoBehaviour
         	{
             		case ePlayBackground.MainMenu:
 
-			Obj = new GameObject();
-			mcsoundFading = Obj.AddComponent<CSoundFading>();
+			mFaderObject = new GameObject();
+			mcsoundFading = mFaderObject.AddComponent<CSoundFading>();
 			mcsoundFading.FadeToClip(_MusicSource,_AcMainMenu);
 			break;
 
 			case ePlayBackground.Gameplay:
 
-			Obj = new GameObject();
-			mcsoundFading = Obj.AddComponent<CSoundFading>();
+			mFaderObject = new GameObject();
+			mcsoundFading = mFaderObject.AddComponent<CSoundFading>();
 			mcsoundFading.FadeToClip(_MusicSource,_AcGamePlay);
 			break;
 		}
