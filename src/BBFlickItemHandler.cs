@@ -15,7 +15,7 @@ public class BBFlickItemHandler : MonoBehaviour
 	
 	Callback ControlCallBack;
 	
-	bool mLoadLevel = true;
+	bool mbKeepLevel = true;
 
 	public bool _bisGoalHappened;
 	public DestroyAfterFadeOut _destroyAfterFadeOut;
@@ -92,7 +92,7 @@ public class BBFlickItemHandler : MonoBehaviour
 				
 				if(_bisGoalHappened)
 				{
-					if(!mbIsConrolReturned && mLoadLevel)
+					if(!mbIsConrolReturned && mbKeepLevel)
 					{
 						ReturnControl();
 					}
@@ -103,7 +103,7 @@ public class BBFlickItemHandler : MonoBehaviour
 					// Check for quickshot
 					GameModeHandler._instance.GoalMade();
 					
-					if(!mbIsConrolReturned && mLoadLevel)
+					if(!mbIsConrolReturned && mbKeepLevel)
 					{
 						ReturnControl();
 					}
@@ -112,7 +112,7 @@ public class BBFlickItemHandler : MonoBehaviour
 				ChecktoLoadLevels();
 				
 				// Resetting here means the level advances only once per goal.
-				mLoadLevel = true;
+				mbKeepLevel = true;
 			}
 		}
 		
@@ -170,7 +170,7 @@ public class BBFlickItemHandler : MonoBehaviour
 			
 			// Clearing this holds back ReturnControl on landing and lets ChecktoLoadLevels
 			// schedule the next level.
-			mLoadLevel = false;
+			mbKeepLevel = false;
 	
 			StartCoroutine(ParticleDisable(0.4f));
 		}
@@ -193,7 +193,7 @@ public class BBFlickItemHandler : MonoBehaviour
 	
 	void ChecktoLoadLevels()
 	{
-		if(!mLoadLevel)
+		if(!mbKeepLevel)
 		{
 			if(BBGameManager.sInstance._eGameTypes == eGameTypes.Arcade)
 			{

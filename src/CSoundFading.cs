@@ -13,8 +13,8 @@ public class CSoundFading : MonoBehaviour
     AudioClip mNextClip;
 
 
-    bool mbIsFadingIn = false;
     bool mbIsFadingOut = false;
+    bool mbIsFadingIn = false;
 
     float mfBasicVolume = 1f;
     float mfVolumeAdjustingFactor = 1f;
@@ -28,12 +28,12 @@ public class CSoundFading : MonoBehaviour
         // The volume at the start becomes the full level to restore; if a fade was already
         // running, that lowered volume is captured instead.
         mfBasicVolume = mAudioSource.volume;
-        mbIsFadingIn = true;
+        mbIsFadingOut = true;
     }
 
     void Update()
     {
-        if (mbIsFadingIn)
+        if (mbIsFadingOut)
         {
             // The factor changes 2 per second, so going from 1 to 0.1 takes about 0.45 s, and the
             // same again to come back up.
@@ -43,11 +43,11 @@ public class CSoundFading : MonoBehaviour
             {
                 mAudioSource.clip = mNextClip;
                 mAudioSource.Play();
-                mbIsFadingIn = false;
-                mbIsFadingOut = true;
+                mbIsFadingOut = false;
+                mbIsFadingIn = true;
             }
         }
-        else if (mbIsFadingOut)
+        else if (mbIsFadingIn)
         {
             mfVolumeAdjustingFactor = Mathf.MoveTowards(mfVolumeAdjustingFactor, mfMaxVolumeFactor, Time.deltaTime * 2f);
             mAudioSource.volume = mfBasicVolume * mfVolumeAdjustingFactor;

@@ -26,7 +26,7 @@ public class DailyRewards_G : MonoBehaviour
 	
 	public int MaxLimitSconds;
 	
-	private int mPrefRef;
+	private int mDaysCompleted;
 	
 	DailyRewards_G()
 	{
@@ -168,16 +168,16 @@ public class DailyRewards_G : MonoBehaviour
 		// resets.
 		if(!_bIsconverting)
 		{
-			mPrefRef = PlayerPrefs.GetInt("Dayscompleted");
+			mDaysCompleted = PlayerPrefs.GetInt("Dayscompleted");
 			if(DataHandler._instance._IsCompleteADay == 0)
 			{
 				if(DailyRewardsScript._instance)
 				{
 					DailyRewardsScript._instance.SetButtonInteractables(false);
 				}
-				mPrefRef++;
+				mDaysCompleted++;
 				DataHandler._instance._IsCompleteADay = 1;
-				PlayerPrefs.SetInt("Dayscompleted",mPrefRef);
+				PlayerPrefs.SetInt("Dayscompleted",mDaysCompleted);
 				_iGiftCollected = PlayerPrefs.GetInt("Dayscompleted")+1;
 			}
 		}

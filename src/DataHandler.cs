@@ -133,7 +133,7 @@ public class DataHandler : MonoBehaviour
         pBestScore.text = "" + _BestScoreTimeAttack;
     }
 
-    string mBallStr;
+    string mUnlockKey;
 
     public void InAppUnlockBalls()
     {
@@ -142,13 +142,13 @@ public class DataHandler : MonoBehaviour
         // Ball4.
         for (int i = 1; i < _iBallsCount; i++)
         {
-            mBallStr = "Ball";
-            mBallStr += (i);
+            mUnlockKey = "Ball";
+            mUnlockKey += (i);
 
             // Only keys still at 0 are written.
-            if (PlayerPrefs.GetInt(mBallStr) == 0)
+            if (PlayerPrefs.GetInt(mUnlockKey) == 0)
             {
-                PlayerPrefs.SetInt(mBallStr, 1);
+                PlayerPrefs.SetInt(mUnlockKey, 1);
             }
         }
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.GoogleAnalyticsEvent, "InAppPurchase_NonConsumable_OnUnlockAllBalls", null);
@@ -156,16 +156,16 @@ public class DataHandler : MonoBehaviour
     public void InAppUnlockPlayers()
     {
         _UnlockAllPlayers = 1;
-        mBallStr = null;
+        mUnlockKey = null;
         for (int i = 1; i < _iPlayercount; i++)
         {
-            mBallStr = "Player";
+            mUnlockKey = "Player";
 
-            mBallStr += (i);
+            mUnlockKey += (i);
 
-            if (PlayerPrefs.GetInt(mBallStr) == 0)
+            if (PlayerPrefs.GetInt(mUnlockKey) == 0)
             {
-                PlayerPrefs.SetInt(mBallStr, 1);
+                PlayerPrefs.SetInt(mUnlockKey, 1);
             }
         }
         ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.GoogleAnalyticsEvent, "InAppPurchase_NonConsumable_OnUnlockAllPlayers", null);
@@ -176,82 +176,82 @@ public class DataHandler : MonoBehaviour
     /// Null entries are pruned before a new renderer is added, then every entry gets the current
     /// material.
     /// </summary>
-    public void AddBody(GameObject pText)
+    public void AddBody(GameObject pBody)
     {
         RemoveBody();
-        mPlayerBody.Add(pText);
+        mPlayerBody.Add(pBody);
         UpdateBody();
     }
 
     public void UpdateBody()
     {
         // PlayerNumber indexes the material list directly and must be within its range.
-        UpdateText(mPlayerBody, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._Player);
+        UpdateMaterial(mPlayerBody, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._Player);
     }
 
     void RemoveBody()
     {
-        RemoveNullText(mPlayerBody);
+        RemoveNullObjects(mPlayerBody);
     }
 
-    public void AddHair(GameObject pText)
+    public void AddHair(GameObject pHair)
     {
         RemoveHair();
-        mPlayerHair.Add(pText);
+        mPlayerHair.Add(pHair);
         UpdateHair();
     }
 
     public void UpdateHair()
     {
-        UpdateText(mPlayerHair, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._hairBoots);
+        UpdateMaterial(mPlayerHair, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._hairBoots);
     }
 
     void RemoveHair()
     {
-        RemoveNullText(mPlayerHair);
+        RemoveNullObjects(mPlayerHair);
     }
 
-    public void AddLeftBoot(GameObject pText)
+    public void AddLeftBoot(GameObject pLeftBoot)
     {
         RemoveLeftBoot();
-        mPlayerLeftBoot.Add(pText);
+        mPlayerLeftBoot.Add(pLeftBoot);
         UpdateLeftBoot();
     }
 
     public void UpdateLeftBoot()
     {
-        UpdateText(mPlayerLeftBoot, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._hairBoots);
+        UpdateMaterial(mPlayerLeftBoot, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._hairBoots);
     }
 
     void RemoveLeftBoot()
     {
-        RemoveNullText(mPlayerLeftBoot);
+        RemoveNullObjects(mPlayerLeftBoot);
     }
 
-    public void AddRightBoot(GameObject pText)
+    public void AddRightBoot(GameObject pRightBoot)
     {
         RemoveRightBoot();
-        mPlayerRightBoot.Add(pText);
+        mPlayerRightBoot.Add(pRightBoot);
         UpdateRightBoot();
     }
 
     public void UpdateRightBoot()
     {
-        UpdateText(mPlayerRightBoot, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._hairBoots);
+        UpdateMaterial(mPlayerRightBoot, ObjectCollection.instance._ListPlayerMaterial[PlayerNumber]._hairBoots);
     }
 
     void RemoveRightBoot()
     {
-        RemoveNullText(mPlayerRightBoot);
+        RemoveNullObjects(mPlayerRightBoot);
     }
     #endregion
 
     #region UpdateBalls
 
-    public void AddBalls(Transform pText)
+    public void AddBalls(Transform pBall)
     {
-        RemoveFiredText();
-        mPlayerBall.Add(pText);
+        RemoveFiredBalls();
+        mPlayerBall.Add(pBall);
         UpdateBalls();
     }
 
@@ -261,7 +261,7 @@ public class DataHandler : MonoBehaviour
         UpdateBall(mPlayerBall, ObjectCollection.instance._BallTextures[_instance.BallNumber]);
     }
 
-    void RemoveFiredText()
+    void RemoveFiredBalls()
     {
         RemoveBalls(mPlayerBall);
     }
@@ -278,7 +278,7 @@ public class DataHandler : MonoBehaviour
 
     #region UpdatingMethods
 
-    void UpdateText(List<GameObject> mList, Material pUpdatedMaterial)
+    void UpdateMaterial(List<GameObject> mList, Material pUpdatedMaterial)
     {
         foreach (GameObject mObj in mList)
         {
@@ -313,7 +313,7 @@ public class DataHandler : MonoBehaviour
         }
     }
 
-    void RemoveNullText(List<GameObject> pList)
+    void RemoveNullObjects(List<GameObject> pList)
     {
         for (int i = pList.Count - 1; i >= 0; i--)
         {

@@ -40,7 +40,7 @@ public class GameModeHandler : MonoBehaviour
 	private float mfTimereduce;
 	private float mfLeftTimetoAdd;
 	private int miGoalfail = 0;
-	private int mprevCombos = 0;
+	private int miGoalStreak = 0;
 
 	private int mBasketVal;
 	private int miComboFailcount = 0;
@@ -52,7 +52,7 @@ public class GameModeHandler : MonoBehaviour
 	public bool _BInputCancelation = false;
 	private FillProgressAmountTo mFillingObjRef;
 	private int miBonus;
-	private int mitotalBalls;
+	private int miBallsToAdd;
 	private int miBallsAdded;
 	private int mitotalScorevalue;
 	private int mitotalCoinsevalue;
@@ -191,7 +191,7 @@ public class GameModeHandler : MonoBehaviour
 		mDataHandler._GoalsMadeText = 0;
 		mDataHandler._TotalCombosText = 0;
 		mDataHandler._BallsFiredText = 0;
-		mprevCombos = 0;
+		miGoalStreak = 0;
 	}
 
 	void PlaySuccessAnimation ()
@@ -218,15 +218,15 @@ public class GameModeHandler : MonoBehaviour
 	public void GoalMade ()
 	{
 		mfLeftTimetoAdd = 0;
-		mitotalBalls = 0;
+		miBallsToAdd = 0;
 		if (_bIsGoalDone) {
 			GUIHandler._sinstance._PopupScreenManager.LoadGUIItemManager ("ScoreParticle");
 			// _iComboRef is the combo count including this goal. For example, 2 previous combos
 			// make this value 3.
 			mDataHandler._iComboRef = mDataHandler._CurrentCombos;
 			mDataHandler._iComboRef++;
-			mprevCombos++;
-			if (mprevCombos > mDataHandler._TotalCombosText) {
+			miGoalStreak++;
+			if (miGoalStreak > mDataHandler._TotalCombosText) {
 				mDataHandler._TotalCombosText++;
 			}
 			PerfectAndNormalGoalSounds ();
@@ -280,7 +280,7 @@ public class GameModeHandler : MonoBehaviour
 			// A miss restores the quick-shot bar's reduce time to its base value.
 			mDataHandler._fFillBarReduceTime = mDataHandler._fFillBarActualValue;
 
-			mprevCombos = 0;
+			miGoalStreak = 0;
 			_instance._bIsReleased = false;
 			miGoalfail++;
 			// The sad animation plays on every third consecutive miss.
@@ -562,7 +562,7 @@ public class GameModeHandler : MonoBehaviour
 			// Every 5th combo step grants a ball and 10 s. The threshold then moves to 10, 15 and
 			// so on.
 			if (mDataHandler._iComboRef >= miAddBalsForcombo) {
-				mitotalBalls = 1;
+				miBallsToAdd = 1;
 				miBallsAdded = 1;
 				mfLeftTimetoAdd = 10;
 				miAddBalsForcombo += 5;
@@ -637,9 +637,9 @@ public class GameModeHandler : MonoBehaviour
 			mDataHandler._CurrentCombos = mDataHandler._iComboRef;
 			GamePlayScript._sInstance._AWCCombos.Animate ();
 		}
-		// Game state 1 is arcade. mitotalBalls is 1 only on a combo reward, otherwise 0.
-		if (BBGameManager._siGameState == 1 && mitotalBalls != 0) {
-			AddBalls (mitotalBalls);
+		// Game state 1 is arcade. miBallsToAdd is 1 only on a combo reward, otherwise 0.
+		if (BBGameManager._siGameState == 1 && miBallsToAdd != 0) {
+			AddBalls (miBallsToAdd);
 			GamePlayScript._sInstance._AWCBalls.Animate ();
 		}
 

@@ -262,10 +262,10 @@ public class GameoverScript : GuiItemsManagerExtended
 	/// <summary>
 	/// Copies the tier label onto the moving text, then flies it toward the coin counter.
 	/// </summary>
-	private void AddCoins(Text mMovingcoinsText, Text mActualCoinsText, float mCoinsTobeAdded)
+	private void AddCoins(Text mMovingcoinsText, Text mActualCoinsText, float mTargetTotalCoins)
 	{
 		// Skipped when the round awarded no coins, so no bonus animation or count-up plays in that
-		// case. The amount shown comes from mCoinsTobeAdded.
+		// case. The amount shown comes from mTargetTotalCoins.
 		if (_TeCoins && mfCoinsCollected > 0f)
 		{
 			_TeCoins.GetComponent<AnimationWithCurves_UI>().StopAnimating();
@@ -276,7 +276,7 @@ public class GameoverScript : GuiItemsManagerExtended
 				mMovingcoinsText.rectTransform,
 				_TeCoins.rectTransform,
 				12f,
-				(int)mCoinsTobeAdded,
+				(int)mTargetTotalCoins,
 				DataHandler._instance._TotalCoins, 
 				_TeCoins.GetComponent<AnimationWithCurves_UI>(),
 				2 );

@@ -193,7 +193,7 @@ public override void OnSelectedEvent(GUIItem pItem)
 		}
 		case "Watch":
 		{
-			ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Video_Ads, string.Empty,ShowVideoAdsForFreeCoins);
+			ExternalInterfaceHandler.Instance.SendRequest(eEXTERNAL_REQ_TYPE.Show_Video_Ads, string.Empty,ShowVideoAdsForRevive);
 		break;
 		}
 		case "Close":
@@ -239,7 +239,7 @@ public void OnBuyClicked()
 	RemoveGUIItemManager("Revive","Gameplay",GUIHandler._sinstance._MainScreenManager, _ScreenManager, 0);
 }
 	
-private void ShowVideoAdsForFreeCoins(eEXTERNAL_REQ_TYPE reqType,string requestedId ,string receivedStatus)
+private void ShowVideoAdsForRevive(eEXTERNAL_REQ_TYPE reqType,string requestedId ,string receivedStatus)
 {
 	Debug.Log("ShowVideoAds().....Data Received..."+receivedStatus);
 	switch(reqType)
