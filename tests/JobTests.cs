@@ -4,12 +4,12 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One short test a job of the design (section 6, numbered as there), each run from the start as
-/// a user would, with the host's own scene and commands. Patterns start with (?s): ".*" spans lines.
+/// One short test for each thing the game offers, each run from the start as a user would, with
+/// the host's own scene and commands. Patterns start with (?s): ".*" spans lines.
 /// </summary>
 public class JobTests
 {
-    [Fact]   // 1
+    [Fact]
     public void LaunchShowsTheSplashThenTheMenu()
     {
         Game.Start("Splash", coins: 120);
@@ -20,7 +20,7 @@ public class JobTests
         Assert.Matches("(?s)texts: Claim \\| Remove Ads \\| 120\n.*music MainMenu ", menu);
     }
 
-    [Fact]   // 2
+    [Fact]
     public void ArcadeScoresCombosMissesAndRunsOutOfBalls()
     {
         Game.Start();
@@ -33,7 +33,7 @@ public class JobTests
         Assert.Contains("[Popup] Revive", Game.Misses(4));
     }
 
-    [Fact]   // 3
+    [Fact]
     public void TimeAttackCountsDownTimesOutAndGainsTime()
     {
         Game.Start(coins: 100);
@@ -47,7 +47,7 @@ public class JobTests
         Assert.DoesNotContain("exception", s);   // each TimeOut popup is gone before Gameplay
     }
 
-    [Fact]   // 4
+    [Fact]
     public void PauseHoldsTheBallUntilContinueThenRestartAndMainmenuReload()
     {
         Game.Start();
@@ -60,7 +60,7 @@ public class JobTests
         Assert.Matches("(?s)LoadingCanvas.*\\[Main\\] MainMenu_Android", menu);
     }
 
-    [Fact]   // 5
+    [Fact]
     public void ReviveBuysBallsAtADoublingPriceThenSendsToTheCoinsStore()
     {
         Game.Start(coins: 100);
@@ -71,7 +71,7 @@ public class JobTests
         Assert.Contains("[Sub] Coins", Game.Run("tap Buy", "wait 1", "show"));
     }
 
-    [Fact]   // 6
+    [Fact]
     public void GameoverBanksCoinsSavesTheBestScoreAndGoesToTheMenu()
     {
         Game.Start();
@@ -86,7 +86,7 @@ public class JobTests
         Assert.Matches("(?s)MainMenu_Android.*coins 43 .*_BestScoreArcade = 6000", menu);
     }
 
-    [Fact]   // 7
+    [Fact]
     public void PlayerShopFromTheRoundBuysAPlayerWhosePerkPlays()
     {
         Game.Start(coins: 150);
@@ -98,7 +98,7 @@ public class JobTests
         Assert.Contains("texts: Balls Left | 6 ", round);   // player 3's extra ball
     }
 
-    [Fact]   // 8
+    [Fact]
     public void BallShopBuysABallWhoseTextureAndPerkPlay()
     {
         Game.Start(coins: 100);
@@ -113,7 +113,7 @@ public class JobTests
         Assert.Contains("time 58 ", Game.Run(Game.Score, "wait 5", "show"));   // 58 - 5 + 3 + 2 for ball 2
     }
 
-    [Fact]   // 9
+    [Fact]
     public void CoinsStoreSellsAPackAndGoesBack()
     {
         Game.Start();
@@ -123,7 +123,7 @@ public class JobTests
         Assert.Contains("[Main] MainMenu_Android", Game.Run("tap Back", "wait 1", "show"));
     }
 
-    [Fact]   // 10
+    [Fact]
     public void FreeCoinsClaimRestartsTheHourAndAVideoPays()
     {
         Game.Start();
@@ -135,7 +135,7 @@ public class JobTests
         Assert.Contains("texts: Free Coins | Remove Ads | 120", Game.Run("tap Close", "wait 1", "show"));
     }
 
-    [Fact]   // 11
+    [Fact]
     public void DailyRewardsPayOnceADayDoubleByVideoAndRestartTheCycle()
     {
         Game.Start();
@@ -154,7 +154,7 @@ public class JobTests
         PlayerPrefs.SetString("TimeStored", DateTime.Now.AddDays(-n).AddSeconds(-1).Ticks.ToString());
     }
 
-    [Fact]   // 12
+    [Fact]
     public void SettingsSetShadowsVolumesSignInMicAndPrivacy()
     {
         Game.Start();
@@ -166,7 +166,7 @@ public class JobTests
         Assert.Contains("buttons: Arcade", Game.Run("tap Back", "wait 1", "show"));
     }
 
-    [Fact]   // 13
+    [Fact]
     public void CreditsOpenAndGoBack()
     {
         Game.Start();
@@ -174,7 +174,7 @@ public class JobTests
         Assert.Contains("[Main] MainMenu_Android", Game.Run("tap Back", "wait 1", "show"));
     }
 
-    [Fact]   // 14
+    [Fact]
     public void RemoveAdsIsBoughtAndStaysBought()
     {
         Game.Start();
@@ -183,7 +183,7 @@ public class JobTests
         Assert.Contains("(RemoveAds)", Game.Run("tap Credits", "wait 1", "tap Back", "wait 1", "show"));
     }
 
-    [Fact]   // 15
+    [Fact]
     public void LeaderboardAchievementsAndMoreGamesGoToThePlatform()
     {
         Game.Start();
@@ -191,7 +191,7 @@ public class JobTests
         Assert.Matches("external: Show_Score \\s+external: Show_Achievement \\s+external: Show_Score ", s);
     }
 
-    [Fact]   // 16
+    [Fact]
     public void TheBackKeyClosesEachMenuScreenAndQuitsFromTheMenu()
     {
         Game.Start();
@@ -206,7 +206,7 @@ public class JobTests
         Assert.Matches("(?s)buttons: Arcade .*menu-state 0 .*external: ApplicationQuit", s);
     }
 
-    [Fact]   // 17
+    [Fact]
     public void LevelToolsClearSwapLoadSaveAndDeleteLevels()
     {
         Game.Start();
@@ -231,7 +231,7 @@ public class JobTests
         Assert.Equal(4, Regex.Matches(levels, "_PlayerInfo").Count);   // level 1 deleted
     }
 
-    [Fact]   // 18
+    [Fact]
     public void BasketsAndObstaclesMoveFireAndBlock()
     {
         Game.Start();
@@ -257,14 +257,14 @@ public class JobTests
         Assert.InRange(Quaternion.Angle(facing, turning.transform.rotation), 29f, 31f);
     }
 
-    [Fact]   // 19
+    [Fact]
     public void InputTestSceneShowsTheTouch()
     {
         Game.Start("InputTest");
         Assert.Contains("Text.text = \"User has 1 finger(s) touching the screen at (300.0, 300.0)\"", Game.Run("drag 100 100 300 300", "get Text text"));
     }
 
-    [Fact]   // 20
+    [Fact]
     public void MusicCrossFadesIntoPlayAndIsMutedAtVolumeZero()
     {
         Game.Start();
@@ -277,7 +277,7 @@ public class JobTests
         Assert.Contains("_SoundSource.enabled = false", muted);
     }
 
-    [Fact]   // 21
+    [Fact]
     public void CallsWithNoCallerWork()
     {
         Game.Start();

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, driven through the game's components in the SideControl scene.</summary>
+/// <summary>The rules that play rests on, driven through the game's components in the SideControl scene.</summary>
 public class RuleTests
 {
     static DataHandler Data { get { return DataHandler._instance; } }
